@@ -20,7 +20,7 @@ namespace Chapter5 {
             Console.WriteLine("What is your name?");
             // This local hides the field, so the greeting keeps the constructor's name.
             string name = Console.ReadLine();
-            TestName(name);
+            Console.WriteLine(TestName(name));
         }
 
         protected static Thread[] test = new Thread[2];

@@ -15,13 +15,13 @@ namespace Chapter5 {
                         b.CreateFile(ref b);
                 }
                 else if ((char.ToUpper(input0)) == 'V') {
-                    b.ViewFile(b);
+                    b.ReadFile(ref b);
                 }
                 else {
                     // Any letter other than C or V ends the loop and the program.
                     break;
                 }
-                // Runs after either choice, so V shows the details twice.
+                // Runs after either choice.
                 b.ViewFile(b);
             }
         }

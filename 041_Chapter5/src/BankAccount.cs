@@ -11,7 +11,7 @@ namespace Chapter5 {
         protected decimal savings;
         protected short pin_number;
 
-        void ReadFile(ref BankAccount acc) {
+        public void ReadFile(ref BankAccount acc) {
 
             var bankAccount = new StreamReader(@"C:\MyFile.txt");
 

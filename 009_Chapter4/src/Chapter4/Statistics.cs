@@ -59,6 +59,23 @@ namespace Chapter4
         }//Median
 
 
+        //mode: the array arrives sorted, so equal values stand together
+        static void Mode (short[] array)
+        {
+            short mode = array[0];
+            int count = 0, best = 0;
+            for (int i=0; i<array.Length; i++)
+            {
+                count = (i > 0 && array[i] == array[i-1]) ? count + 1 : 1;
+                if (count > best)
+                {
+                    best = count;
+                    mode = array[i];
+                }
+            }
+            Console.WriteLine("The mode is " + mode);
+        }//Mode
+
         //range works
         static void Range(short[] array)
         {
