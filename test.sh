@@ -1,7 +1,7 @@
 #!/bin/sh
 # Builds the solution and runs every test under Mono; the last line says "N passed, N failed".
 cd "$(dirname "$0")"
-dotnet build Games.sln -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
+dotnet build Games.slnx -nologo -v q || { echo "0 passed, 1 failed"; exit 1; }
 if [ -z "$DISPLAY" ]; then
     Xvfb :97 -screen 0 1024x768x24 -nolisten tcp >/dev/null 2>&1 &
     xvfb=$!

@@ -16,7 +16,7 @@ namespace Tests
         static string FindRoot()
         {
             string dir = AppDomain.CurrentDomain.BaseDirectory;
-            while (!File.Exists(Path.Combine(dir, "Games.sln")))
+            while (!File.Exists(Path.Combine(dir, "Games.slnx")))
                 dir = Path.GetDirectoryName(dir.TrimEnd('/'));
             return dir;
         }
