@@ -178,5 +178,11 @@ namespace Tests
             Assert.Contains("nice to meet youJordan\n", output);
             Assert.Contains("nice to meet youRivers\n", output);
         }
+
+        [Fact]
+        public void SoundPlayerPlaysItsWaveAndEnds()
+        {
+            Assert.Equal(0, Run("030_Chapter5", "", OutputFolder("030_Chapter5")).ExitCode);
+        }
     }
 }

@@ -1,0 +1,39 @@
+// Stand-in for Managed DirectX 1.1's DirectSound: there is no sound device here, so a buffer
+// reads its file (a missing one throws) and Play plays nothing.
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace Microsoft.DirectX.DirectSound
+{
+    public enum CooperativeLevel { Normal = 1, Priority = 2, WritePrimary = 4 }
+
+    [Flags]
+    public enum BufferPlayFlags { Default = 0, Looping = 1 }
+
+    public class Device : IDisposable
+    {
+        public void SetCooperativeLevel(Control owner, CooperativeLevel level) { }
+
+        public void Dispose() { }
+    }
+
+    public class SecondaryBuffer : IDisposable
+    {
+        readonly byte[] data;
+
+        public SecondaryBuffer(string fileName, Device device)
+        {
+            string path = Host.LocalPath(fileName);
+            if (!File.Exists(path))
+                throw new FileNotFoundException("File not found: " + fileName, fileName);
+            data = File.ReadAllBytes(path);
+        }
+
+        public void Play(int priority, BufferPlayFlags flags) { }
+
+        public void Stop() { }
+
+        public void Dispose() { }
+    }
+}

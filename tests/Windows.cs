@@ -1,0 +1,89 @@
+using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Tests
+{
+    /// <summary>Opens a program's window in this process, from the program's own output folder, and works it as a person would.</summary>
+    static class Windows
+    {
+        public static T Open<T>(string program, Func<T> create) where T : Form
+        {
+            Directory.SetCurrentDirectory(ProgramRunner.OutputFolder(program));
+            T form = create();
+            form.Show();
+            Pump(100);
+            return form;
+        }
+
+        /// <summary>Lets the window handle its messages and timers for a while.</summary>
+        public static void Pump(int milliseconds)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(milliseconds);
+            do
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(5);
+            } while (DateTime.Now < end);
+        }
+
+        /// <summary>Hands a key message to the application's message filters, as the message loop does.</summary>
+        public static void Key(Control window, Keys key, bool down)
+        {
+            Message m = Message.Create(window.Handle, down ? 0x100 : 0x101, (IntPtr)(int)key, IntPtr.Zero);
+            Application.FilterMessage(ref m);
+        }
+
+        public static void Hold(Control window, Keys key, int milliseconds)
+        {
+            Key(window, key, true);
+            Pump(milliseconds);
+            Key(window, key, false);
+        }
+
+        public static object Call(object target, string method, params object[] arguments) =>
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, arguments);
+
+        public static object Field(object target, string name)
+        {
+            for (Type t = target.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (f != null)
+                    return f.GetValue(target);
+            }
+            throw new MissingFieldException(target.GetType().Name, name);
+        }
+
+        /// <summary>What a DirectDraw surface of the window holds now.</summary>
+        public static Bitmap Picture(object surface) => ((Microsoft.DirectX.DirectDraw.Surface)surface).Picture;
+
+        public static int Count(Bitmap picture, Func<Color, bool> match)
+        {
+            int count = 0;
+            for (int x = 0; x < picture.Width; x++)
+                for (int y = 0; y < picture.Height; y++)
+                    if (match(picture.GetPixel(x, y)))
+                        count++;
+            return count;
+        }
+
+        /// <summary>Runs the window's message loop until it ends; fails if it is still open after the limit.</summary>
+        public static void RunUntilClosed(Form form, Action whileRunning, int limit = 10000)
+        {
+            bool timedOut = false;
+            var start = new Timer { Interval = 50 };
+            start.Tick += (s, e) => { start.Stop(); whileRunning(); };
+            var guard = new Timer { Interval = limit };
+            guard.Tick += (s, e) => { guard.Stop(); timedOut = true; form.Close(); };
+            start.Start();
+            guard.Start();
+            Application.Run(form);
+            guard.Stop();
+            Assert.False(timedOut, "the window did not close");
+        }
+    }
+}
