@@ -66,7 +66,7 @@ namespace Games
         AnimatedImage[] targetMissiles = new AnimatedImage[NUM_TARGETS];
         Surface[] TargetMissilesDraw = new Surface[NUM_TARGETS];
         
-        GameTimer timer = new GameTimer();
+        GameTimer timer = new GameTimer(TIMER_BASE);
 
         int HighScore;
 

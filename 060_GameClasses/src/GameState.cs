@@ -24,12 +24,13 @@ namespace GameClasses
 		/// </summary>
 
 		[Flags]
-		public enum Mode {Normal = 0, SinglePlayer = 0, TwoPlayer = 1, Demo = 2}
+		public enum Mode {Normal = 0, SinglePlayer = 0, TwoPlayer = 1, Demo = 2, SINGLE = SinglePlayer, Solo = SinglePlayer, OnePlayer = SinglePlayer, singlePlayer = SinglePlayer, SINGLE_PLAYER = SinglePlayer, twoPlayer = TwoPlayer, TWO_PLAYER = TwoPlayer, DEMO = Demo, ATTRACT = Demo}
 		/// <summary>
 		/// Normal and SinglePlayer share the value 0, so a flag test for either one is always true;
 		/// test TwoPlayer and Demo with HasFlag or a bit mask.
 		/// </summary>
-		public enum State {Unknown, Started, Stopped}
+		public enum State {Unknown, Started, Stopped, RUNNING = Started, ACTIVE = Started, GAME_PLAY = Started, GAME_RUNNING = Started, Running = Started, run = Started, PLAYING = Started,
+			GAME_OVER = Stopped, PAUSED = Stopped, GAMEOVER = Stopped, GameOver = Stopped, GameEnded = Stopped, gameOver = Stopped}
 		
 
 		/// <summary>

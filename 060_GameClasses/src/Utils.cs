@@ -45,7 +45,7 @@ namespace GameClasses
 			{
 				// Only FileNotFoundException is caught; a file that exists but is not a valid
 				// image throws OutOfMemoryException to the caller.
-				img = Image.FromFile(strFileName);
+				img = Image.FromFile(strFileName.Replace('\\', '/'));
 			}
 			catch(FileNotFoundException e)
 			{

@@ -23,7 +23,7 @@ namespace Microsoft.DirectX.DirectInput
     public enum DeviceClass { All = 0, Keyboard = 3, Pointer = 2, GameControl = 4 }
     public enum EnumDevicesFlags { AllDevices = 0, AttachedOnly = 1 }
     public enum DeviceDataFormat { Keyboard, Mouse, Joystick }
-    public enum ParameterHow { Device = 0, ById = 1, ByOffset = 2 }
+    public enum ParameterHow { Device = 0, ById = 1, Id = ById, ByOffset = 2 }
     [Flags]
     public enum DeviceObjectTypeFlags { RelativeAxis = 1, AbsoluteAxis = 2, Axis = 3, PushButton = 4 }
 
