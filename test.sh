@@ -10,7 +10,7 @@ if [ -z "$DISPLAY" ]; then
 fi
 rm -f tests/bin/results.xml
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
-mono "$runner" tests/bin/Debug/Tests.dll -parallel none -noshadow -xml tests/bin/results.xml
+timeout 1500 mono "$runner" tests/bin/Debug/Tests.dll -parallel none -noshadow -xml tests/bin/results.xml
 status=$?
 [ -n "$xvfb" ] && kill $xvfb
 python3 - <<'PY' || status=1

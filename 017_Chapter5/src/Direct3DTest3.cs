@@ -27,6 +27,21 @@ namespace Chapter5
         Vector2 rotation = new Vector2(1, 1);
         Vector2 translation = new Vector2(1, 1);
         public int direction = 0;
+
+        public Direct3DTest3()
+        {
+            InitializeComponent();
+            PresentParameters presentParams = new PresentParameters();
+            presentParams.Windowed = true;
+            presentParams.SwapEffect = SwapEffect.Discard;
+            device = new Device(0, DeviceType.Hardware, this, CreateFlags.SoftwareVertexProcessing, presentParams);
+            // One picture for each index OnPaint reads: 0 before any key, then each way.
+            spriteTexture = new Microsoft.DirectX.Direct3D.Texture[9];
+            foreach (int i in new int[] { 0, NORTH, SOUTH, EAST, WEST })
+                spriteTexture[i] = TextureLoader.FromFile(device, @".\media\Sprite" + i + ".bmp");
+            textureSize = new Rectangle(0, 0, 50, 50);
+            sprite = new Microsoft.DirectX.Direct3D.Sprite(device);
+        }
         
         /// <summary>
         /// Initialize the screen.

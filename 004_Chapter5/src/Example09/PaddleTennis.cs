@@ -26,6 +26,7 @@ namespace Example09
 		//other Variables
 		private int posX = 0;
 		private int posY = 0;
+		private const int BALL_SIZE = 25;
         private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Timer Keyboard;
 		#endregion
@@ -75,6 +76,15 @@ namespace Example09
 			BallDraw=new Surface((@"..\..\TennisBall.bmp"),desc,draw);
 			ColorKey Key = new ColorKey();
 			BallDraw.SetColorKey(ColorKeyFlags.SourceBlt,Key);
+		}
+
+		/// <summary>
+		/// Draws the ball on the primary surface at the position the keys have moved it to.
+		/// </summary>
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			destination = new Rectangle(posX, posY, BALL_SIZE, BALL_SIZE);
+			primary.Draw(destination, BallDraw, DrawFlags.Wait);
 		}
 
 		#endregion

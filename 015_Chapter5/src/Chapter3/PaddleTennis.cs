@@ -17,6 +17,7 @@ namespace Chapter3
 		private Rectangle destination;
 		private int posX = 650;
 		private int posY = 225;
+		private const int BALL_SIZE = 25;
 
 		public PaddleTennis()
 		{
@@ -47,6 +48,15 @@ namespace Chapter3
 			BallDraw = new Surface("..\\..\\TennisBall.bmp", sd, draw);		
 		}
 
+
+		/// <summary>
+		/// Draws the ball on the primary surface at its current position.
+		/// </summary>
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			destination = new Rectangle(posX, posY, BALL_SIZE, BALL_SIZE);
+			primary.Draw(destination, BallDraw, DrawFlags.Wait);
+		}
 
 		public void TimerEventProcessor(Object sender, EventArgs e)
 		{

@@ -11,7 +11,7 @@ namespace Chapter3
 		 /// <summary>
 		 /// Relative to the working directory, not the program file.
 		 /// </summary>
-		 private const string FILE_NAME = @"..\..\TennisBall.JPG";
+		 private const string FILE_NAME = @"../../TennisBall.JPG";
 		 private Image theBall;
 	  	 private int posX;
 	   	 private int posY;

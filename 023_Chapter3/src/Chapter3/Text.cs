@@ -84,7 +84,6 @@ namespace Chapter3
                 buffer.DrawLine(i-1,j,i,j);
             }
             primary.Flip(buffer, FlipFlags.DoNotWait);
-            buffer.Dispose();
         }
 
         protected override void OnKeyDown(KeyEventArgs e)
