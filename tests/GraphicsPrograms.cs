@@ -79,7 +79,7 @@ namespace Tests
             answer.Stop();
             Assert.Equal("Program Termination!", asked);
             Assert.False(form.IsDisposed);
-            form.Close();
+            Close(form);
         }
 
         [Fact]
@@ -99,7 +99,7 @@ namespace Tests
                 Call(form, "TimerEventProcessor", null, EventArgs.Empty);
             }
             Assert.False(timer.Enabled);
-            form.Close();
+            Close(form);
         }
 
         [Fact]
@@ -112,7 +112,7 @@ namespace Tests
             Call(form, "OnKeyDown", new KeyEventArgs(Keys.Down | Keys.Shift));
             Assert.Equal(3, Field(form, "posX"));
             Assert.Equal(6, Field(form, "posY"));
-            form.Close();
+            Close(form);
         }
 
         [Fact]
@@ -127,7 +127,7 @@ namespace Tests
                 Call(form, "TimerEventProcessor", null, EventArgs.Empty);
             }
             Assert.False(timer.Enabled);
-            form.Close();
+            Close(form);
         }
 
         [Fact]

@@ -19,6 +19,22 @@ namespace Tests
             return form;
         }
 
+        /// <summary>Stops the window's timers, which a closed window would otherwise keep ticking in this process, and closes it.</summary>
+        public static void Close(Form form)
+        {
+            for (Type t = form.GetType(); t != typeof(Form); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly))
+                {
+                    object value = f.GetValue(form);
+                    if (value is Timer timer)
+                        timer.Stop();
+                    else if (value is GameClasses.GameTimer gameTimer)
+                        gameTimer.Stop();
+                }
+            if (!form.IsDisposed)
+                form.Close();
+        }
+
         /// <summary>Lets the window handle its messages and timers for a while.</summary>
         public static void Pump(int milliseconds)
         {
@@ -33,6 +49,7 @@ namespace Tests
         /// <summary>Hands a key message to the application's message filters, as the message loop does.</summary>
         public static void Key(Control window, Keys key, bool down)
         {
+            new Microsoft.DirectX.DirectInput.Device(Microsoft.DirectX.DirectInput.SystemGuid.Keyboard);   // the stand-in listens from its first device on
             Message m = Message.Create(window.Handle, down ? 0x100 : 0x101, (IntPtr)(int)key, IntPtr.Zero);
             Application.FilterMessage(ref m);
         }
@@ -42,6 +59,14 @@ namespace Tests
             Key(window, key, true);
             Pump(milliseconds);
             Key(window, key, false);
+        }
+
+        /// <summary>Calls a handler that ends the program: under Mono, Application.Exit disposes the window at once, so a handler that paints after it fails on the disposed window.</summary>
+        public static void CallUntilExit(Form form, string method, params object[] arguments)
+        {
+            Exception error = Record.Exception(() => Call(form, method, arguments));
+            Assert.True(error == null || error.InnerException is ObjectDisposedException, error?.ToString());
+            Assert.True(form.IsDisposed, "the program did not close");
         }
 
         public static object Call(object target, string method, params object[] arguments) =>

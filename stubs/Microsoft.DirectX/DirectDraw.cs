@@ -116,6 +116,12 @@ namespace Microsoft.DirectX.DirectDraw
 
         public void ColorFill(Color color) => Paint(g => g.Clear(color));
 
+        public void ColorFill(Rectangle destination, Color color) => Paint(g =>
+        {
+            using (var brush = new SolidBrush(color))
+                g.FillRectangle(brush, destination);
+        });
+
         public void DrawLine(int x1, int y1, int x2, int y2) => Paint(g =>
         {
             using (var pen = new Pen(ForeColor))

@@ -73,6 +73,37 @@ namespace Games
 		}
 
 		AnimatedImage	theBall;
+
+		private const int PADDLE_WIDTH	= 10;
+		private const int PADDLE_HEIGHT	= 50;
+
+		public AnimationTest()
+		{
+			InitializeComponent();
+
+			gameState = new GameState();
+
+			playerL = new Player();
+			playerL.RescaleImage(PADDLE_WIDTH, PADDLE_HEIGHT);
+			playerL.constraintBox = ClientRectangle;
+			playerL.isActive = true;
+
+			playerR = new Player();
+			playerR.RescaleImage(PADDLE_WIDTH, PADDLE_HEIGHT);
+			playerR.constraintBox = ClientRectangle;
+			playerR.isActive = true;
+
+			theBall = new TennisBall(playerL, playerR);
+			theBall.RescaleImage(SCALE, SCALE);
+			theBall.constraintBox = ClientRectangle;
+
+			draw = new Microsoft.DirectX.DirectDraw.Device();
+			draw.SetCooperativeLevel(this, Microsoft.DirectX.DirectDraw.CooperativeLevelFlags.Normal);
+			CreateSurfaces();
+
+			Setup();
+		}
+
 		[STAThread]
 		static void Main()
 		{
@@ -440,6 +471,26 @@ namespace Games
 		{
 			// Handle the paint request
 			OnPaint(new PaintEventArgs(Graphics.FromHwnd(Handle), new Rectangle(new Point(0, 0), Size)));
+		}
+
+		/// <summary>
+		/// Draws the court, both paddles, the ball and both scores into the back buffer, then
+		/// flips it to the screen.
+		/// </summary>
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			buffer.ColorFill(BackColor);
+
+			buffer.ColorFill(new Rectangle(playerL.imagePosX, playerL.imagePosY, playerL.imageWidth, playerL.imageHeight), Color.White);
+			buffer.ColorFill(new Rectangle(playerR.imagePosX, playerR.imagePosY, playerR.imageWidth, playerR.imageHeight), Color.White);
+
+			destination = new Rectangle(theBall.imagePosX, theBall.imagePosY, theBall.imageWidth, theBall.imageHeight);
+			buffer.Draw(destination, BallDraw, DrawFlags.Wait);
+
+			buffer.DrawText(150, 10, playerL.score.ToString(), false);
+			buffer.DrawText(450, 10, playerR.score.ToString(), false);
+
+			primary.Flip(buffer, FlipFlags.Wait);
 		}
 
 		private void AnimationTest_Load(object sender, System.EventArgs e)
