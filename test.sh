@@ -8,6 +8,7 @@ if [ -z "$DISPLAY" ]; then
     export DISPLAY=:97
     sleep 2
 fi
+export MONO_MWF_SCALING=disable
 rm -f tests/bin/results.xml
 runner="$(dotnet nuget locals global-packages -l | sed 's/^global-packages: //')/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe"
 timeout 1500 mono "$runner" tests/bin/Debug/Tests.dll -parallel none -noshadow -xml tests/bin/results.xml

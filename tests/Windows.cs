@@ -96,6 +96,30 @@ namespace Tests
             return count;
         }
 
+        /// <summary>Answers every dialog the program opens while it lives, and keeps their texts.</summary>
+        public sealed class Answers : IDisposable
+        {
+            readonly Timer timer = new Timer { Interval = 100 };
+            public readonly System.Collections.Generic.List<string> Asked = new System.Collections.Generic.List<string>();
+
+            public Answers(DialogResult answer)
+            {
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form open in Application.OpenForms)
+                        if (open.GetType().FullName.StartsWith("System.Windows.Forms.MessageBox") && !open.IsDisposed && open.Visible)
+                        {
+                            Asked.Add(open.Text);
+                            open.DialogResult = answer;
+                            return;
+                        }
+                };
+                timer.Start();
+            }
+
+            public void Dispose() => timer.Dispose();
+        }
+
         /// <summary>Runs the window's message loop until it ends; fails if it is still open after the limit.</summary>
         public static void RunUntilClosed(Form form, Action whileRunning, int limit = 10000)
         {

@@ -54,6 +54,58 @@ namespace Games
     private GameTimer timer;
     private int HighScore;
 
+    public BattleTennis()
+    {
+      //
+      // Required for Windows Form Designer support
+      //
+      InitializeComponent();
+
+      gameState = new GameState();
+
+      // DirectDraw, through this form
+      draw = new Microsoft.DirectX.DirectDraw.Device();
+      draw.SetCooperativeLevel(this, Microsoft.DirectX.DirectDraw.CooperativeLevelFlags.Normal);
+      CreateSurfaces();
+
+      // DirectSound
+      sound = new Microsoft.DirectX.DirectSound.Device();
+      sound.SetCooperativeLevel(this, CooperativeLevel.Normal);
+
+      // The paddle: its picture gives its size
+      player = new Player(MEDIA_ROOT + "Paddle.bmp", 6);
+      player.imagePosX = ClientSize.Width / 2;
+      player.imagePosY = ClientSize.Height - 50;
+      player.constraintBox = ClientRectangle;
+
+      // The ball
+      theBall = new AnimatedImage();
+      theBall.RescaleImage(SCALE / 2, SCALE / 2);
+      theBall.constraintBox = ClientRectangle;
+
+      // The targets: four rows of seven across the upper part of the court
+      Color[] colors = { Color.Red, Color.Orange, Color.Lime, Color.Cyan, Color.Magenta, Color.White, Color.Gold };
+      targets = new Patterns[NUM_TARGETS];
+      bTargets = new System.Drawing.Brush[NUM_TARGETS];
+      pTargets = new System.Drawing.Pen[NUM_TARGETS];
+      for (int i = 0; i < NUM_TARGETS; i++)
+      {
+        targets[i] = new Patterns(50 + (i % 7) * 3 * SCALE, 2 * SCALE + (i / 7) * 3 * SCALE / 2);
+        targets[i].RescaleImage(SCALE, SCALE);
+        targets[i].constraintBox = ClientRectangle;
+        bTargets[i] = new SolidBrush(colors[i % colors.Length]);
+        pTargets[i] = new Pen(colors[(i + 3) % colors.Length]);
+      }
+
+      // Timed events: the ball moves on every tick once fired, and the screen is redrawn
+      timer = new GameTimer(TIMER_BASE);
+      ballEvent = new TimedEvent(new TickHandler(MoveBall));
+      timer.addEvent(ballEvent, 0, "ball");
+      TimedEvent refreshEvent = new TimedEvent(new TickHandler(ScreenRefresh));
+      refreshEvent.isActive = true;
+      timer.addEvent(refreshEvent, 0, "refresh");
+    }
+
     [STAThread]
     static void Main()
     {
@@ -281,11 +333,12 @@ namespace Games
             // MouseInquire keeps the dialog from opening again on later paints.
             if (!MouseInquire)
             {
+                // Set before asking, so a paint while the dialog is open does not ask again, and
+                // a "No" is never asked again.
+                MouseInquire = true;        // In either case we let the user know they want
+
                 // Display the dialog box
                 DialogResult retVal = MessageBox.Show(this, "Do you want to enable the mouse?", "Mouse Detected", MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button1, MessageBoxOptions.RightAlign);
-
-                // Set before checking the answer, so a "No" is never asked again.
-                MouseInquire = true;        // In either case we let the user know they want
 
                 if (retVal == DialogResult.Yes)
                 {
