@@ -50,7 +50,7 @@ namespace Tests
         public static void Key(Control window, Keys key, bool down)
         {
             new Microsoft.DirectX.DirectInput.Device(Microsoft.DirectX.DirectInput.SystemGuid.Keyboard);   // the stand-in listens from its first device on
-            Message m = Message.Create(window.Handle, down ? 0x100 : 0x101, (IntPtr)(int)key, IntPtr.Zero);
+            Message m = Message.Create(window.IsDisposed ? IntPtr.Zero : window.Handle, down ? 0x100 : 0x101, (IntPtr)(int)key, IntPtr.Zero);
             Application.FilterMessage(ref m);
         }
 

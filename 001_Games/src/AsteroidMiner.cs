@@ -31,6 +31,8 @@ namespace Games
 		private const int DEFAULT_SPEED = 5;
 		private const int NUM_LIVES = 5;
 		private const int SCORE_ASTEROID = 10;
+		private const int MISSILE_SIZE = 5;
+		private const int STAR_SIZE = 5;
 			
 		private Microsoft.DirectX.DirectDraw.Device draw;
 		private Microsoft.DirectX.DirectDraw.Surface primary, buffer;
@@ -76,6 +78,73 @@ namespace Games
 			//Instantiate gameState
 			gameState = new GameState();
 
+			//DirectDraw, through this form
+			draw = new Microsoft.DirectX.DirectDraw.Device();
+			draw.SetCooperativeLevel(this, Microsoft.DirectX.DirectDraw.CooperativeLevelFlags.Normal);
+			PlayerLDraw = new Surface[9];
+			PlayerRDraw = new Surface[9];
+			ExhaustDraw = new Surface[9];
+			PlayerMissilesDraw = new Surface[MAX_MISSILES];
+			StarsDraw = new Surface[MAX_STARS];
+			AsteroidDraw = new Surface[MAX_ASTEROIDS];
+			CreateSurfaces();
+
+			//DirectSound
+			sound = new Microsoft.DirectX.DirectSound.Device();
+			sound.SetCooperativeLevel(this, CooperativeLevel.Normal);
+
+			//The player's ship
+			player = new PlayerImageArray(9);
+			player.RescaleImage(SCALE, SCALE);
+			player.constraintBox = this.ClientRectangle;
+
+			//The player's missiles
+			playerMissiles = new AnimatedImage[MAX_MISSILES];
+			for(int i=0; i<MAX_MISSILES; i++)
+			{
+				playerMissiles[i] = new AnimatedImage();
+				playerMissiles[i].RescaleImage(MISSILE_SIZE, MISSILE_SIZE);
+				playerMissiles[i].constraintBox = this.ClientRectangle;
+				playerMissiles[i].owner = player;
+			}
+
+			//The asteroids, one in each corner
+			asteroids = new AnimatedImage[MAX_ASTEROIDS];
+			for(int i=0; i<MAX_ASTEROIDS; i++)
+			{
+				asteroids[i] = new AnimatedImage();
+				asteroids[i].RescaleImage(MISSILE_LIFE, MISSILE_LIFE);
+				asteroids[i].constraintBox = this.ClientRectangle;
+				asteroids[i].imagePosX = (i % 2 == 0) ? 0 : this.ClientSize.Width - MISSILE_LIFE;
+				asteroids[i].imagePosY = (i < 2) ? 0 : this.ClientSize.Height - MISSILE_LIFE;
+			}
+
+			//The star background
+			Random rand = new Random();
+			stars = new Point[MAX_STARS];
+			for(int i=0; i<MAX_STARS; i++)
+				stars[i] = new Point(rand.Next(this.ClientSize.Width), rand.Next(this.ClientSize.Height));
+
+			//Timed events
+			timer = new GameTimer(TIMER_BASE);
+			p1Event = new TimedEvent(THRUSTER_LIFE, new TickHandler(PlayerThrust));
+			p1Event.payload = player;
+			timer.addEvent(p1Event, 0, "p1Event");
+			for(int i=0; i<MAX_MISSILES; i++)
+			{
+				TimedEvent missile = new TimedEvent(MISSILE_LIFE, new TickHandler(MoveMissile));
+				missile.payload = playerMissiles[i];
+				timer.addEvent(missile, 0, "playerMissile" + i);
+			}
+			TimedEvent asteroidEvent = new TimedEvent(new TickHandler(MoveAsteroids));
+			asteroidEvent.isActive = true;
+			timer.addEvent(asteroidEvent, 0, "asteroids");
+			TimedEvent gravityEvent = new TimedEvent(new TickHandler(Gravity));
+			gravityEvent.isActive = true;
+			timer.addEvent(gravityEvent, GRAVITY_SPEED, "gravity");
+			TimedEvent refreshEvent = new TimedEvent(new TickHandler(ScreenRefresh));
+			refreshEvent.isActive = true;
+			timer.addEvent(refreshEvent, 0, "refresh");
 		}
 
 		// This is the entry point for the entire application
@@ -692,6 +761,61 @@ namespace Games
 				new Rectangle(new Point(0, 0), 
 				this.Size))
 				);
+		}
+
+		/// <summary>
+		/// Draws the stars, asteroids, missiles and the ship into the back buffer, then flips it
+		/// to the screen.
+		/// </summary>
+		protected override void OnPaint(PaintEventArgs e)
+		{
+			// Offsets that put the exhaust behind a ship heading in each direction
+			int[] behindX = {0, 1, 0, -1, -1, -1, 0, 1, 1};
+			int[] behindY = {0, -1, -1, -1, 0, 1, 1, 1, 0};
+
+			buffer.ColorFill(Color.Black);
+
+			//Stars
+			for(int i=0; i<MAX_STARS; i++)
+			{
+				destination = new Rectangle(stars[i].X, stars[i].Y, STAR_SIZE, STAR_SIZE);
+				buffer.Draw(destination, StarsDraw[i], DrawFlags.Wait);
+			}
+
+			//Asteroids, at their current size
+			for(int i=0; i<MAX_ASTEROIDS; i++)
+				if(asteroids[i].isActive)
+				{
+					destination = new Rectangle(asteroids[i].imagePosX, asteroids[i].imagePosY, asteroids[i].imageWidth, asteroids[i].imageHeight);
+					buffer.Draw(destination, AsteroidDraw[i], DrawFlags.Wait);
+				}
+
+			//Missiles
+			for(int i=0; i<MAX_MISSILES; i++)
+				if(playerMissiles[i].isActive)
+				{
+					destination = new Rectangle(playerMissiles[i].imagePosX, playerMissiles[i].imagePosY, playerMissiles[i].imageWidth, playerMissiles[i].imageHeight);
+					buffer.Draw(destination, PlayerMissilesDraw[i], DrawFlags.Wait);
+				}
+
+			//Exhaust behind the ship while the thrusters burn
+			int direction = player.direction;
+			if(p1Event.isActive && direction > 0)
+			{
+				destination = new Rectangle(player.imagePosX + behindX[direction] * SCALE / 2, player.imagePosY + behindY[direction] * SCALE / 2, SCALE, SCALE);
+				buffer.Draw(destination, ExhaustDraw[direction], DrawFlags.Wait);
+			}
+
+			//The ship (direction 0 after a crash shows the fireball)
+			destination = new Rectangle(player.imagePosX, player.imagePosY, player.imageWidth, player.imageHeight);
+			buffer.Draw(destination, PlayerLDraw[direction], DrawFlags.Wait);
+
+			//Score and high score
+			buffer.ForeColor = Color.Yellow;
+			buffer.DrawText(100, SCALE, "High Score: " + HighScore, false);
+			buffer.DrawText(400, SCALE, "Score: " + player.score, false);
+
+			primary.Flip(buffer, FlipFlags.Wait);
 		}
 
 		/// <summary>
