@@ -83,6 +83,10 @@ namespace Tests
             throw new MissingFieldException(target.GetType().Name, name);
         }
 
+        /// <summary>How many ticks of a game timer pass between two runs of the named event, less one.</summary>
+        public static int Step(GameClasses.GameTimer timer, string key) =>
+            (int)Field(((System.Collections.Hashtable)Field(timer, "events"))[key], "timeStep");
+
         /// <summary>What a DirectDraw surface of the window holds now.</summary>
         public static Bitmap Picture(object surface) => ((Microsoft.DirectX.DirectDraw.Surface)surface).Picture;
 

@@ -32,6 +32,8 @@ namespace Games
         const int TIMER_BASE = 10;
         const int SCORE_TARGET = 10;
         const int NUM_LIVES = 5;
+        const int MISSILE_WIDTH = 5;
+        const int MISSILE_HEIGHT = 10;
 
         private Microsoft.DirectX.DirectDraw.Device draw;
         private Surface primary;
@@ -69,6 +71,59 @@ namespace Games
         GameTimer timer = new GameTimer(TIMER_BASE);
 
         int HighScore;
+
+        public BattleWave()
+        {
+            //
+            // Required for Windows Form Designer support
+            //
+            InitializeComponent();
+
+            // DirectDraw, through this form
+            draw = new Microsoft.DirectX.DirectDraw.Device();
+            draw.SetCooperativeLevel(this, Microsoft.DirectX.DirectDraw.CooperativeLevelFlags.Normal);
+            CreateSurfaces();
+
+            // DirectSound
+            sound = new Microsoft.DirectX.DirectSound.Device();
+            sound.SetCooperativeLevel(this, CooperativeLevel.Normal);
+
+            player.constraintBox = this.ClientRectangle;
+
+            for (int i = 0; i < NUM_MISSILES; i++)
+            {
+                playerMissiles[i] = new AnimatedImage();
+                playerMissiles[i].RescaleImage(MISSILE_WIDTH, MISSILE_HEIGHT);
+                playerMissiles[i].constraintBox = this.ClientRectangle;
+                TimedEvent missileEvent = new TimedEvent(new TickHandler(MoveMissile));
+                missileEvent.payload = playerMissiles[i];
+                timer.addEvent(missileEvent, 0, "playerMissile" + i);
+            }
+
+            for (int i = 0; i < NUM_TARGETS; i++)
+            {
+                // The formation starts sweeping to the right.
+                targets[i] = new AnimatedImage();
+                targets[i].RescaleImage(SCALE, SCALE);
+                targets[i].constraintBox = this.ClientRectangle;
+                targets[i].direction = Direction.Right;
+
+                targetMissiles[i] = new AnimatedImage();
+                targetMissiles[i].RescaleImage(MISSILE_WIDTH, MISSILE_HEIGHT);
+                targetMissiles[i].constraintBox = this.ClientRectangle;
+                TimedEvent bombEvent = new TimedEvent(new TickHandler(MoveBomb));
+                bombEvent.payload = targetMissiles[i];
+                timer.addEvent(bombEvent, 0, "targetMissile" + i);
+            }
+
+            TimedEvent targetsEvent = new TimedEvent(new TickHandler(MoveTargets));
+            targetsEvent.isActive = true;
+            timer.addEvent(targetsEvent, MAX_SPEED - DEFAULT_SPEED, "targets");
+
+            TimedEvent refreshEvent = new TimedEvent(new TickHandler(ScreenRefresh));
+            refreshEvent.isActive = true;
+            timer.addEvent(refreshEvent, 0, "refresh");
+        }
 
 		[STAThread]
 		static void Main() 
@@ -700,6 +755,45 @@ namespace Games
         /// than waiting for a queued paint message.
         /// </summary>
         public void Invalidate() => this.OnPaint(new PaintEventArgs(Graphics.FromHwnd(this.Handle), new Rectangle(new Point(0, 0), Size)));
+
+        /// <summary>
+        /// Draws the player, the live targets, the bombs and rockets in flight and the scores into
+        /// the back buffer, then flips it to the screen.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            buffer.ColorFill(Color.Black);
+
+            destination = new Rectangle(player.imagePosX, player.imagePosY, player.imageWidth, player.imageHeight);
+            buffer.Draw(destination, PlayerDraw, DrawFlags.Wait);
+
+            for (int i = 0; i < NUM_TARGETS; i++)
+            {
+                if (targets[i].isActive)
+                {
+                    destination = new Rectangle(targets[i].imagePosX, targets[i].imagePosY, targets[i].imageWidth, targets[i].imageHeight);
+                    buffer.Draw(destination, TargetDraw[i], DrawFlags.Wait);
+                }
+                if (targetMissiles[i].isActive)
+                {
+                    destination = new Rectangle(targetMissiles[i].imagePosX, targetMissiles[i].imagePosY, targetMissiles[i].imageWidth, targetMissiles[i].imageHeight);
+                    buffer.Draw(destination, TargetMissilesDraw[i], DrawFlags.Wait);
+                }
+            }
+
+            for (int i = 0; i < NUM_MISSILES; i++)
+                if (playerMissiles[i].isActive)
+                {
+                    destination = new Rectangle(playerMissiles[i].imagePosX, playerMissiles[i].imagePosY, playerMissiles[i].imageWidth, playerMissiles[i].imageHeight);
+                    buffer.Draw(destination, PlayerMissilesDraw[i], DrawFlags.Wait);
+                }
+
+            buffer.ForeColor = Color.Yellow;
+            buffer.DrawText(100, SCALE, "High Score: " + HighScore, false);
+            buffer.DrawText(400, SCALE, "Score: " + player.score, false);
+
+            primary.Flip(buffer, FlipFlags.Wait);
+        }
 
 		/// <summary>
 		/// Left empty so the window background is not erased before each paint.
