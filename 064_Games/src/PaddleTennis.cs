@@ -18,6 +18,8 @@ namespace Games{
 		// Force standard size for graphics
 		private const int SCALE = 25;	// 25x25 pixels are part of the standard size
 		private const int MAX_POINTS = 5;
+		private const int PADDLE_WIDTH = 20;	// Size of PlayerL.bmp and PlayerR.bmp
+		private const int PADDLE_HEIGHT = 60;
 		private const string MEDIA_ROOT = @".\media\";	// Media is stored in subdirectory
 
 		private DirectXDraw.Device draw;		// Driver object
@@ -106,6 +108,36 @@ namespace Games{
 
 		private System.Windows.Forms.Timer ballRedrawTimer;
 		private System.ComponentModel.IContainer components;
+
+		public PaddleTennis(){
+			InitializeComponent();
+
+			this.gameState = new GameClasses.GameState();
+
+			// DirectDraw, through this form
+			draw = new DirectXDraw.Device();
+			draw.SetCooperativeLevel(this, DirectXDraw.CooperativeLevelFlags.Normal);
+			CreateSurfaces();
+
+			// DirectSound
+			sound = new Microsoft.DirectX.DirectSound.Device();
+			sound.SetCooperativeLevel(this, CooperativeLevel.Normal);
+
+			// Paddles and ball, sized like their pictures, kept inside the court
+			this.playerL = new GameClasses.Player();
+			this.playerL.RescaleImage(PADDLE_WIDTH, PADDLE_HEIGHT);
+			this.playerL.constraintBox = this.ClientRectangle;
+			this.playerL.isActive = true;
+
+			this.playerR = new GameClasses.Player();
+			this.playerR.RescaleImage(PADDLE_WIDTH, PADDLE_HEIGHT);
+			this.playerR.constraintBox = this.ClientRectangle;
+			this.playerR.isActive = true;
+
+			this.theBall = new TennisBall(this.playerL, this.playerR);
+			this.theBall.RescaleImage(SCALE, SCALE);
+			this.theBall.constraintBox = this.ClientRectangle;
+		}
 
 		[STAThread]
 		static void Main(){
@@ -767,6 +799,34 @@ namespace Games{
             this.gameState.currentMode = GameState.Mode.SINGLE_PLAYER;
             theBall.isActive = false;
             Application.Exit();
+        }
+
+        /// <summary>
+        /// Draws the court, both paddles, the ball and both scores into the back buffer and flips
+        /// it to the screen; the first paint also asks whether the mouse should move the right
+        /// paddle.
+        /// </summary>
+        protected override void OnPaint(PaintEventArgs e){
+            buffer.ColorFill(this.BackColor);
+
+            destination = new System.Drawing.Rectangle(playerL.imagePosX, playerL.imagePosY, playerL.imageWidth, playerL.imageHeight);
+            buffer.Draw(destination, PlayerLDraw, DirectXDraw.DrawFlags.Wait);
+            destination = new System.Drawing.Rectangle(playerR.imagePosX, playerR.imagePosY, playerR.imageWidth, playerR.imageHeight);
+            buffer.Draw(destination, PlayerRDraw, DirectXDraw.DrawFlags.Wait);
+            destination = new System.Drawing.Rectangle(theBall.imagePosX, theBall.imagePosY, theBall.imageWidth, theBall.imageHeight);
+            buffer.Draw(destination, BallDraw, DirectXDraw.DrawFlags.Wait);
+
+            buffer.DrawText(150, 10, playerL.score.ToString(), false);
+            buffer.DrawText(450, 10, playerR.score.ToString(), false);
+
+            primary.Flip(buffer, DirectXDraw.FlipFlags.Wait);
+
+            // Asked once; set first so a paint while the dialog is open does not ask again.
+            if (!MouseInquire){
+                MouseInquire = true;
+                if (MessageBox.Show(this, "Do you want to enable the mouse?", "Mouse Detected", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                    MouseOverride = true;
+            }
         }
 
         public void Invalidate(){
