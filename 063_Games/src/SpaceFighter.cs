@@ -29,6 +29,8 @@ namespace Games
     private const int GRAVITY_EFFECT = 5;
     private const int DEFAULT_SPEED = 5; //Number of times an animated image will animate per tick
     private const int TOP_SCORE = 5;
+    private const int MISSILE_SIZE = 5;
+    private const int SUN_SIZE = 50;
 
     #region DirectX objects
     private Microsoft.DirectX.DirectDraw.Device draw;
@@ -82,6 +84,95 @@ namespace Games
     GameTimer timer;
     TimedEvent p1Event, p2Event;
     #endregion
+
+    public SpaceFighter()
+    {
+      //
+      // Required for Windows Form Designer support
+      //
+      InitializeComponent();
+
+      //DirectDraw, through this form
+      draw = new Microsoft.DirectX.DirectDraw.Device();
+      draw.SetCooperativeLevel(this, Microsoft.DirectX.DirectDraw.CooperativeLevelFlags.Normal);
+      CreateSurfaces();
+
+      //DirectSound
+      sound = new Microsoft.DirectX.DirectSound.Device();
+      sound.SetCooperativeLevel(this, CooperativeLevel.Normal);
+
+      //The two ships
+      player1 = new PlayerImageArray(9);
+      player1.RescaleImage(SCALE, SCALE);
+      player1.constraintBox = this.ClientRectangle;
+      player2 = new PlayerImageArray(9);
+      player2.RescaleImage(SCALE, SCALE);
+      player2.constraintBox = this.ClientRectangle;
+
+      //Their missiles
+      player1Missiles = new AnimatedImage[MAX_MISSILES];
+      player2Missiles = new AnimatedImage[MAX_MISSILES];
+      for (int i = 0; i < MAX_MISSILES; i++)
+      {
+        player1Missiles[i] = new AnimatedImage();
+        player1Missiles[i].RescaleImage(MISSILE_SIZE, MISSILE_SIZE);
+        player1Missiles[i].constraintBox = this.ClientRectangle;
+        player1Missiles[i].owner = player1;
+        player2Missiles[i] = new AnimatedImage();
+        player2Missiles[i].RescaleImage(MISSILE_SIZE, MISSILE_SIZE);
+        player2Missiles[i].constraintBox = this.ClientRectangle;
+        player2Missiles[i].owner = player2;
+      }
+
+      //The asteroids, one in each corner, off until "Use Asteroids"
+      asteroids = new AnimatedImage[MAX_ASTEROIDS];
+      for (int i = 0; i < MAX_ASTEROIDS; i++)
+      {
+        asteroids[i] = new AnimatedImage();
+        asteroids[i].RescaleImage(50, 50);
+        asteroids[i].constraintBox = this.ClientRectangle;
+        asteroids[i].imagePosX = (i % 2 == 0) ? 0 : this.ClientSize.Width - 50;
+        asteroids[i].imagePosY = (i < 2) ? 0 : this.ClientSize.Height - 50;
+      }
+
+      //The sun, in the centre
+      theSun = new AnimatedImage();
+      theSun.RescaleImage(SUN_SIZE, SUN_SIZE);
+      theSun.constraintBox = this.ClientRectangle;
+      theSun.imagePosX = (this.ClientSize.Width - SUN_SIZE) / 2;
+      theSun.imagePosY = (this.ClientSize.Height - SUN_SIZE) / 2;
+      theSun.isActive = true;
+
+      //Timed events
+      timer = new GameTimer(TIMER_BASE);
+      p1Event = new TimedEvent(THRUSTER_LIFE, new TickHandler(PlayerThrust));
+      p1Event.payload = player1;
+      timer.addEvent(p1Event, 0, "p1Event");
+      p2Event = new TimedEvent(THRUSTER_LIFE, new TickHandler(PlayerThrust));
+      p2Event.payload = player2;
+      timer.addEvent(p2Event, 0, "p2Event");
+      for (int i = 0; i < MAX_MISSILES; i++)
+      {
+        TimedEvent missile1 = new TimedEvent(MISSILE_LIFE, new TickHandler(MoveMissile));
+        missile1.payload = player1Missiles[i];
+        timer.addEvent(missile1, 0, "player1Missile" + i);
+        TimedEvent missile2 = new TimedEvent(MISSILE_LIFE, new TickHandler(MoveMissile));
+        missile2.payload = player2Missiles[i];
+        timer.addEvent(missile2, 0, "player2Missile" + i);
+      }
+      for (int i = 0; i < MAX_ASTEROIDS; i++)
+      {
+        TimedEvent asteroid = new TimedEvent(new TickHandler(MoveAsteroids));
+        asteroid.payload = asteroids[i];
+        timer.addEvent(asteroid, 0, "asteroid" + i);
+      }
+      TimedEvent gravity = new TimedEvent(new TickHandler(Gravity));
+      gravity.isActive = true;
+      timer.addEvent(gravity, GRAVITY_SPEED, "gravity");
+      TimedEvent refresh = new TimedEvent(new TickHandler(ScreenRefresh));
+      refresh.isActive = true;
+      timer.addEvent(refresh, 0, "refresh");
+    }
 
     [STAThread]
     static void Main()
@@ -1053,6 +1144,68 @@ namespace Games
       // This hides Form.Invalidate and calls OnPaint at once with a new Graphics for the whole
       // window, so the painting happens right away rather than being queued.
       OnPaint(new System.Windows.Forms.PaintEventArgs(System.Drawing.Graphics.FromHwnd(this.Handle), new System.Drawing.Rectangle(new System.Drawing.Point(0, 0), this.Size)));
+    }
+
+    /// <summary>
+    /// Draws the sun, both ships with their exhaust while thrusting, the missiles, the asteroids
+    /// and both scores into the back buffer, then flips it to the screen.
+    /// </summary>
+    protected override void OnPaint(System.Windows.Forms.PaintEventArgs e)
+    {
+      buffer.ColorFill(System.Drawing.Color.Black);
+
+      destination = new System.Drawing.Rectangle(theSun.imagePosX, theSun.imagePosY, theSun.imageWidth, theSun.imageHeight);
+      buffer.Draw(destination, TheSunDraw, DrawFlags.Wait);
+
+      for (int i = 0; i < MAX_ASTEROIDS; i++)
+        if (asteroids[i].isActive)
+        {
+          destination = new System.Drawing.Rectangle(asteroids[i].imagePosX, asteroids[i].imagePosY, asteroids[i].imageWidth, asteroids[i].imageHeight);
+          buffer.Draw(destination, AsteroidDraw[i], DrawFlags.Wait);
+        }
+
+      for (int i = 0; i < MAX_MISSILES; i++)
+      {
+        if (player1Missiles[i].isActive)
+        {
+          destination = new System.Drawing.Rectangle(player1Missiles[i].imagePosX, player1Missiles[i].imagePosY, player1Missiles[i].imageWidth, player1Missiles[i].imageHeight);
+          buffer.Draw(destination, PlayerLMissilesDraw[i], DrawFlags.Wait);
+        }
+        if (player2Missiles[i].isActive)
+        {
+          destination = new System.Drawing.Rectangle(player2Missiles[i].imagePosX, player2Missiles[i].imagePosY, player2Missiles[i].imageWidth, player2Missiles[i].imageHeight);
+          buffer.Draw(destination, PlayerRMissilesDraw[i], DrawFlags.Wait);
+        }
+      }
+
+      DrawShip(player1, PlayerLDraw, p1Event);
+      DrawShip(player2, PlayerRDraw, p2Event);
+
+      buffer.ForeColor = System.Drawing.Color.Yellow;
+      buffer.DrawText(100, SCALE, "Player 1: " + player1.score, false);
+      buffer.DrawText(400, SCALE, "Player 2: " + player2.score, false);
+
+      primary.Flip(buffer, FlipFlags.Wait);
+    }
+
+    /// <summary>
+    /// Draws a ship facing its direction (0, after a crash, is the fireball), with the exhaust
+    /// behind it while its thrust event is active.
+    /// </summary>
+    private void DrawShip(Player ship, Surface[] shipDraw, TimedEvent thrust)
+    {
+      // Offsets that put the exhaust behind a ship heading in each direction
+      int[] behindX = {0, 1, 0, -1, -1, -1, 0, 1, 1};
+      int[] behindY = {0, -1, -1, -1, 0, 1, 1, 1, 0};
+      int direction = ship.direction;
+
+      if (thrust.isActive && direction > 0)
+      {
+        destination = new System.Drawing.Rectangle(ship.imagePosX + behindX[direction] * SCALE / 2, ship.imagePosY + behindY[direction] * SCALE / 2, SCALE, SCALE);
+        buffer.Draw(destination, ExhaustDraw[direction], DrawFlags.Wait);
+      }
+      destination = new System.Drawing.Rectangle(ship.imagePosX, ship.imagePosY, ship.imageWidth, ship.imageHeight);
+      buffer.Draw(destination, shipDraw[direction], DrawFlags.Wait);
     }
 
     private void SpaceFighter_Load(object sender, System.EventArgs e)
