@@ -61,6 +61,109 @@ namespace Games
 		int HighScore;
 		bool clear = false;
 
+		const int MISSILE_SIZE = 10;	// Size of a missile for collisions.
+
+		/// <summary>
+		/// Creates the devices, textures, ships, missiles and timed events. The targets' AI timer
+		/// started in InitializeComponent ticks from the start, so all of it exists before the
+		/// message loop runs.
+		/// </summary>
+		public GroundAssault()
+		{
+			InitializeComponent();
+
+			gameState = new GameClasses.GameState();
+
+			// Direct3D device in a window on this form, its sprite engine and score font.
+			PresentParameters presentParams = new PresentParameters();
+			presentParams.Windowed = true;
+			presentParams.SwapEffect = SwapEffect.Discard;
+			device = new Microsoft.DirectX.Direct3D.Device(0, DeviceType.Hardware, this, CreateFlags.SoftwareVertexProcessing, presentParams);
+			sprite = new Sprite(device);
+			Fonts3D = new Microsoft.DirectX.Direct3D.Font(device, new System.Drawing.Font("Arial", 14));
+
+			// Textures: the player's ship and missiles for each direction (0 is a dead ship).
+			player1Texture = new Texture[9];
+			player1_1MissilesTexture = new Texture[9];
+			player1_2MissilesTexture = new Texture[9];
+			for (int i = 0; i < 9; i++)
+			{
+				player1Texture[i] = TextureLoader.FromFile(device, @"..\..\Ship" + i + ".bmp");
+				player1_1MissilesTexture[i] = TextureLoader.FromFile(device, @"..\..\Missile" + i + ".bmp");
+				player1_2MissilesTexture[i] = TextureLoader.FromFile(device, @"..\..\Missile" + i + ".bmp");
+			}
+			TargetTexture = new Texture[NUM_TARGETS];
+			for (int i = 0; i < NUM_TARGETS; i++)
+				TargetTexture[i] = TextureLoader.FromFile(device, @"..\..\Target" + i + ".bmp");
+			Target0MissilesTexture = new Texture[NUM_MISSILES];
+			Target1MissilesTexture = new Texture[NUM_MISSILES];
+			Target2MissilesTexture = new Texture[NUM_MISSILES];
+			Target3MissilesTexture = new Texture[NUM_MISSILES];
+			for (int i = 0; i < NUM_MISSILES; i++)
+			{
+				Target0MissilesTexture[i] = TextureLoader.FromFile(device, @"..\..\TargetMissile.bmp");
+				Target1MissilesTexture[i] = TextureLoader.FromFile(device, @"..\..\TargetMissile.bmp");
+				Target2MissilesTexture[i] = TextureLoader.FromFile(device, @"..\..\TargetMissile.bmp");
+				Target3MissilesTexture[i] = TextureLoader.FromFile(device, @"..\..\TargetMissile.bmp");
+			}
+			WallTexture = TextureLoader.FromFile(device, @"..\..\Wall.bmp");
+
+			// DirectSound device.
+			sound = new Microsoft.DirectX.DirectSound.Device();
+			sound.SetCooperativeLevel(this, CooperativeLevel.Normal);
+
+			// The player's ship and the target ships.
+			player1 = new GameClasses.Shapes(0);
+			player1.RescaleImage(SCALE, SCALE);
+			player1.constraintBox = this.ClientRectangle;
+			Targets = new GameClasses.Shapes[NUM_TARGETS];
+			for (int i = 0; i < NUM_TARGETS; i++)
+			{
+				Targets[i] = new GameClasses.Shapes(0);
+				Targets[i].RescaleImage(SCALE, SCALE);
+				Targets[i].constraintBox = this.ClientRectangle;
+			}
+
+			// Missiles, each owned by the ship that fires it.
+			player1Missiles = new GameClasses.PlayerImageArray[NUM_MISSILES];
+			Targets0Missiles = new GameClasses.AnimatedImage[NUM_MISSILES];
+			Targets1Missiles = new GameClasses.AnimatedImage[NUM_MISSILES];
+			Targets2Missiles = new GameClasses.AnimatedImage[NUM_MISSILES];
+			Targets3Missiles = new GameClasses.AnimatedImage[NUM_MISSILES];
+			GameClasses.AnimatedImage[][] targetsMissiles = { Targets0Missiles, Targets1Missiles, Targets2Missiles, Targets3Missiles };
+			timer = new GameClasses.GameTimer(TIMER_BASE);
+			for (int i = 0; i < NUM_MISSILES; i++)
+			{
+				player1Missiles[i] = new GameClasses.PlayerImageArray(0);
+				AddMissile(player1Missiles[i], player1, "player1Missile" + i);
+				for (int k = 0; k < NUM_TARGETS; k++)
+				{
+					targetsMissiles[k][i] = new GameClasses.AnimatedImage();
+					AddMissile(targetsMissiles[k][i], Targets[k], "Targets" + k + "Missile" + i);
+				}
+			}
+
+			walls = new ArrayList();
+
+			GameClasses.TimedEvent refresh = new GameClasses.TimedEvent(new GameClasses.TickHandler(ScreenRefresh));
+			refresh.isActive = true;
+			timer.addEvent(refresh, 0, "refresh");
+		}
+
+		/// <summary>
+		/// Sizes a missile, gives it its owner and the client area, and adds the timed event that
+		/// moves it for MISSILE_LIFE ticks after each FireMissile.
+		/// </summary>
+		private void AddMissile(GameClasses.AnimatedImage missile, GameClasses.AnimatedImage owner, string key)
+		{
+			missile.RescaleImage(MISSILE_SIZE, MISSILE_SIZE);
+			missile.constraintBox = this.ClientRectangle;
+			missile.owner = owner;
+			GameClasses.TimedEvent evt = new GameClasses.TimedEvent(MISSILE_LIFE, new GameClasses.TickHandler(MoveMissile));
+			evt.payload = missile;
+			timer.addEvent(evt, 0, key);
+		}
+
 		/// <summary>
 		/// Program entry point.
 		/// </summary>
