@@ -382,6 +382,12 @@ namespace Games
             { if (item.Intersects(cats[i])) return true; }
             return false;
         }
+        public bool CheckCheeseCollision(AnimatedImage item)
+        {   // If the item meets an active piece of cheese, that cheese is eaten
+            for(int i = 0; i < NUM_CHEESE; i++)
+            { if (cheese[i].isActive && item.Intersects(cheese[i])) { CheeseCollided(cheese[i], item); return true; } }
+            return false;
+        }
         public void CatCollided(AnimatedImage item)
         {   /// If one player dies, the other player plays on. If
             /// they both die, the Game is over.
