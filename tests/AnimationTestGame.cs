@@ -16,12 +16,7 @@ namespace Tests
 
         public void Dispose() => Close(form);
 
-        void Tick(Keys key)
-        {
-            Key(form, key, true);
-            Call(form, "Keyboard_Tick", null, EventArgs.Empty);
-            Key(form, key, false);
-        }
+        void Tick(Keys key) => Press(form, key, "Keyboard_Tick");
 
         [Fact]
         public void OpensOnAMatchWithTheBallOnTheRightPaddle()

@@ -28,12 +28,7 @@ namespace Tests
 
         void Start() => Call(form, "SinglePlayer_Click", null, EventArgs.Empty);
 
-        void Tick(Keys key)
-        {
-            Key(form, key, true);
-            Call(form, "Keyboard_Tick", null, EventArgs.Empty);
-            Key(form, key, false);
-        }
+        void Tick(Keys key) => Press(form, key, "Keyboard_Tick");
 
         void Run(string handler, string timedEvent, object payload = null) =>
             Call(form, handler, Timer.getEvent(timedEvent), payload);

@@ -38,12 +38,7 @@ namespace Tests
 
         void Start() => Call(form, "SinglePlayer_Click", null, EventArgs.Empty);
 
-        void Tick(Keys key)
-        {
-            Key(form, key, true);
-            Call(form, "Keyboard_Tick", null, EventArgs.Empty);
-            Key(form, key, false);
-        }
+        void Tick(Keys key) => Press(form, key, "Keyboard_Tick");
 
         void Move() => Call(form, "MoveBall", null, null);
 

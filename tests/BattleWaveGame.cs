@@ -30,12 +30,7 @@ namespace Tests
 
         void Start() => Call(form, "SinglePlayer_Click", null, EventArgs.Empty);
 
-        void Tick(Keys key)
-        {
-            Key(form, key, true);
-            Call(form, "Keyboard_Tick", null, EventArgs.Empty);
-            Key(form, key, false);
-        }
+        void Tick(Keys key) => Press(form, key, "Keyboard_Tick");
 
         void MoveTargets() => Call(form, "MoveTargets", Timer.getEvent("targets"), null);
 

@@ -35,12 +35,7 @@ namespace Tests
 
         void Choose(string menuHandler) => Call(form, menuHandler, null, EventArgs.Empty);
 
-        void Tick(Keys key)
-        {
-            Key(form, key, true);
-            Call(form, "Keyboard_Tick", null, EventArgs.Empty);
-            Key(form, key, false);
-        }
+        void Tick(Keys key) => Press(form, key, "Keyboard_Tick");
 
         void Play() => Call(form, "TimerEventProcessor", null, EventArgs.Empty);
 

@@ -30,12 +30,7 @@ namespace Tests
                 cat.imagePosX = cat.imagePosY = 580;
         }
 
-        void Tick(Keys key)
-        {
-            Key(form, key, true);
-            Call(form, "Keyboard_Tick", null, EventArgs.Empty);
-            Key(form, key, false);
-        }
+        void Tick(Keys key) => Press(form, key, "Keyboard_Tick");
 
         bool OnAWall(AnimatedImage item) => (bool)Call(form, "CheckWallCollision", item, false);
 

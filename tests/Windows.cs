@@ -54,11 +54,18 @@ namespace Tests
             Application.FilterMessage(ref m);
         }
 
-        public static void Hold(Control window, Keys key, int milliseconds)
+        /// <summary>Holds the key down while the program's input handler reads the keyboard once.</summary>
+        public static void Press(Form window, Keys key, string handler)
         {
             Key(window, key, true);
-            Pump(milliseconds);
-            Key(window, key, false);
+            try
+            {
+                Call(window, handler, null, EventArgs.Empty);
+            }
+            finally
+            {
+                Key(window, key, false);
+            }
         }
 
         /// <summary>Calls a handler that ends the program: under Mono, Application.Exit disposes the window at once, so a handler that paints after it fails on the disposed window.</summary>
