@@ -7,18 +7,16 @@ using System.Windows.Forms;
 
 namespace Microsoft.DirectX.Direct3D
 {
-    public enum DeviceType { Hardware = 1, Reference = 2, Software = 3 }
+    public enum DeviceType { Hardware = 1 }
+
+    public enum CreateFlags { SoftwareVertexProcessing = 0x20 }
+
+    public enum SwapEffect { Discard = 1 }
 
     [Flags]
-    public enum CreateFlags { SoftwareVertexProcessing = 0x20, HardwareVertexProcessing = 0x40 }
+    public enum ClearFlags { Target = 1 }
 
-    public enum SwapEffect { Discard = 1, Flip = 2, Copy = 3 }
-
-    [Flags]
-    public enum ClearFlags { Target = 1, ZBuffer = 2, Stencil = 4 }
-
-    [Flags]
-    public enum DrawTextFormat { None = 0, Center = 1, NoClip = 0x100 }
+    public enum DrawTextFormat { NoClip = 0x100 }
 
     public class PresentParameters
     {
@@ -26,7 +24,7 @@ namespace Microsoft.DirectX.Direct3D
         public SwapEffect SwapEffect;
     }
 
-    public class Device : IDisposable
+    public class Device
     {
         readonly Control window;
         internal Bitmap BackBuffer;
@@ -66,17 +64,13 @@ namespace Microsoft.DirectX.Direct3D
         public void EndScene() { }
 
         public void Present() => Host.Show(window, BackBuffer);
-
-        public void Dispose() { }
     }
 
-    public class Texture : IDisposable
+    public class Texture
     {
         internal readonly Bitmap Picture;
 
         internal Texture(Bitmap picture) => Picture = picture;
-
-        public void Dispose() => Picture.Dispose();
     }
 
     public static class TextureLoader
@@ -85,7 +79,7 @@ namespace Microsoft.DirectX.Direct3D
         public static Texture FromFile(Device device, string fileName) => new Texture(Host.LoadBitmap(fileName));
     }
 
-    public class Sprite : IDisposable
+    public class Sprite
     {
         readonly Device device;
 
@@ -108,11 +102,9 @@ namespace Microsoft.DirectX.Direct3D
                 g.DrawImage(texture.Picture, target, source, GraphicsUnit.Pixel);
             });
         }
-
-        public void Dispose() { }
     }
 
-    public class Font : IDisposable
+    public class Font
     {
         readonly Device device;
         readonly System.Drawing.Font font;
@@ -128,7 +120,5 @@ namespace Microsoft.DirectX.Direct3D
             using (var brush = new SolidBrush(color))
                 g.DrawString(text, font, brush, rectangle.X, rectangle.Y);
         });
-
-        public void Dispose() { }
     }
 }

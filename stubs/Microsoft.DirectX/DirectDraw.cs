@@ -13,12 +13,11 @@ namespace Microsoft.DirectX.DirectDraw
 
     public enum FlipFlags { Wait = 1, DoNotWait = 0x20 }
 
-    [Flags]
-    public enum DrawFlags { Wait = 0x1000000, KeySource = 0x8000, DoNotWait = 0x8000000 }
+    public enum DrawFlags { Wait = 0x1000000 }
 
-    public enum ColorKeyFlags { SourceBlt = 8, DestinationBlt = 2 }
+    public enum ColorKeyFlags { SourceBlt = 8 }
 
-    public class Device : IDisposable
+    public class Device
     {
         internal Control Window;
 
@@ -30,24 +29,22 @@ namespace Microsoft.DirectX.DirectDraw
             if (Window != null)
                 Window.ClientSize = new Size(width, height);
         }
-
-        public void Dispose() { }
     }
 
     public class SurfaceCaps
     {
-        public bool PrimarySurface, Flip, Complex, BackBuffer, OffScreenPlain, SystemMemory, VideoMemory;
+        public bool PrimarySurface, Flip, Complex, BackBuffer;
     }
 
     public class SurfaceDescription
     {
         public SurfaceCaps SurfaceCaps = new SurfaceCaps();
-        public int BackBufferCount, Width, Height;
+        public int BackBufferCount;
 
         public void Clear()
         {
             SurfaceCaps = new SurfaceCaps();
-            BackBufferCount = Width = Height = 0;
+            BackBufferCount = 0;
         }
     }
 
@@ -69,7 +66,7 @@ namespace Microsoft.DirectX.DirectDraw
         }
     }
 
-    public class Surface : IDisposable
+    public class Surface
     {
         Bitmap bitmap;
         readonly Device device;
@@ -79,14 +76,12 @@ namespace Microsoft.DirectX.DirectDraw
         public Color ForeColor = Color.White;
         public Clipper Clipper;
 
-        /// <summary>A primary surface (the window), or a blank one of the described size.</summary>
+        /// <summary>The primary surface: what shows on the window.</summary>
         public Surface(SurfaceDescription description, Device device)
         {
             this.device = device;
             primary = description.SurfaceCaps.PrimarySurface;
-            bitmap = primary || description.Width <= 0 || description.Height <= 0
-                ? Host.ClientBitmap(device.Window)
-                : new Bitmap(description.Width, description.Height);
+            bitmap = Host.ClientBitmap(device.Window);
         }
 
         /// <summary>A surface holding the picture in the file; a missing file throws FileNotFoundException.</summary>
@@ -157,18 +152,10 @@ namespace Microsoft.DirectX.DirectDraw
 
         void Paint(Action<Graphics> action)
         {
-            if (bitmap == null)
-                throw new ObjectDisposedException("Surface");
             using (Graphics g = Graphics.FromImage(bitmap))
                 action(g);
             if (primary)
                 Host.Show(device.Window, bitmap);
-        }
-
-        public void Dispose()
-        {
-            bitmap?.Dispose();
-            bitmap = null;
         }
     }
 }

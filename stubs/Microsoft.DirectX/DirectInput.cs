@@ -20,10 +20,10 @@ namespace Microsoft.DirectX.DirectInput
 
     [Flags]
     public enum CooperativeLevelFlags { Exclusive = 1, NonExclusive = 2, Foreground = 4, Background = 8 }
-    public enum DeviceClass { All = 0, Keyboard = 3, Pointer = 2, GameControl = 4 }
-    public enum EnumDevicesFlags { AllDevices = 0, AttachedOnly = 1 }
-    public enum DeviceDataFormat { Keyboard, Mouse, Joystick }
-    public enum ParameterHow { Device = 0, ById = 1, Id = ById, ByOffset = 2 }
+    public enum DeviceClass { GameControl = 4 }
+    public enum EnumDevicesFlags { AttachedOnly = 1 }
+    public enum DeviceDataFormat { Mouse, Joystick }
+    public enum ParameterHow { ById = 1, Id = ById }
     [Flags]
     public enum DeviceObjectTypeFlags { RelativeAxis = 1, AbsoluteAxis = 2, Axis = 3, PushButton = 4 }
 
@@ -60,8 +60,6 @@ namespace Microsoft.DirectX.DirectInput
 
         internal DeviceList(List<DeviceInstance> devices) => this.devices = devices;
 
-        public int Count => devices.Count;
-
         public IEnumerator GetEnumerator() => devices.GetEnumerator();
     }
 
@@ -86,7 +84,7 @@ namespace Microsoft.DirectX.DirectInput
         public static DeviceList GetDevices(DeviceClass deviceClass, EnumDevicesFlags flags)
         {
             var found = new List<DeviceInstance>();
-            if (deviceClass == DeviceClass.GameControl || deviceClass == DeviceClass.All)
+            if (deviceClass == DeviceClass.GameControl)
                 foreach (GameController c in controllers)
                     found.Add(new DeviceInstance { InstanceGuid = c.InstanceGuid });
             return new DeviceList(found);
@@ -141,7 +139,7 @@ namespace Microsoft.DirectX.DirectInput
         public byte[] GetButtons() => buttons ?? new byte[32];
     }
 
-    public class Device : IDisposable
+    public class Device
     {
         readonly Guid instance;
 
@@ -165,7 +163,6 @@ namespace Microsoft.DirectX.DirectInput
         public void SetDataFormat(DeviceDataFormat format) { }
         public void SetCooperativeLevel(Control window, CooperativeLevelFlags flags) { }
         public void Acquire() { }
-        public void Unacquire() { }
         public void Poll() { }
 
         public KeyboardState GetCurrentKeyboardState() => new KeyboardState((bool[])Input.Keys.Clone());
@@ -182,8 +179,6 @@ namespace Microsoft.DirectX.DirectInput
                 return new JoystickState(controller);
             }
         }
-
-        public void Dispose() { }
     }
 
     /// <summary>Keeps the keys and mouse buttons held in this application, from its window messages.</summary>

@@ -6,19 +6,16 @@ using System.Windows.Forms;
 
 namespace Microsoft.DirectX.DirectSound
 {
-    public enum CooperativeLevel { Normal = 1, Priority = 2, WritePrimary = 4 }
+    public enum CooperativeLevel { Normal = 1 }
 
-    [Flags]
-    public enum BufferPlayFlags { Default = 0, Looping = 1 }
+    public enum BufferPlayFlags { Default = 0 }
 
-    public class Device : IDisposable
+    public class Device
     {
         public void SetCooperativeLevel(Control owner, CooperativeLevel level) { }
-
-        public void Dispose() { }
     }
 
-    public class SecondaryBuffer : IDisposable
+    public class SecondaryBuffer
     {
         readonly byte[] data;
 
@@ -31,9 +28,5 @@ namespace Microsoft.DirectX.DirectSound
         }
 
         public void Play(int priority, BufferPlayFlags flags) { }
-
-        public void Stop() { }
-
-        public void Dispose() { }
     }
 }
