@@ -94,6 +94,16 @@ namespace Tests
         }
 
         [Theory]
+        [InlineData("012_Chapter5", "Character Detected where Integer Value was Excepted!")]
+        [InlineData("029_Chapter5", "Program Error!")]
+        public void LettersForANumberEndTheProgramWithItsError(string program, string error)
+        {
+            var run = Run(program, "7\nx\n");
+            Assert.Contains(error, run.Output);
+            Assert.NotEqual(0, run.ExitCode);
+        }
+
+        [Theory]
         [InlineData("039_Chapter5", "Error Detected\nProgram Complete!\n")]
         [InlineData("044_Chapter5", "Error: Attempting to Divide by Zero\nProgram Complete!\n")]
         [InlineData("007_ConsoleApplication1", "6\n4\n8\n4\n6\n4\n8\n4\n6\n4\n8\n4\n")]

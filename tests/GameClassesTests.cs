@@ -180,6 +180,19 @@ namespace Tests
 
     public class PlayerImageRules
     {
+        [Fact]
+        public void AMissingPictureIsReportedAndLeavesThePlayerWithoutOne()
+        {
+            Directory.SetCurrentDirectory(ProgramRunner.FreshFolder());
+            using (var answers = new Windows.Answers(System.Windows.Forms.DialogResult.OK))
+            {
+                var player = new Player(@".\media\GUS.bmp", 6);
+                Assert.Equal(new[] { "File Not Found!" }, answers.Asked);
+                Assert.Null(player.imageData);
+                Assert.Equal(new[] { 0, 0, 6 }, new[] { player.imageWidth, player.imageHeight, player.direction });
+            }
+        }
+
         class Ship : PlayerImageArray
         {
             public Ship() : base(3) { }
