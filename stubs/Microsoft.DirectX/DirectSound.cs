@@ -21,10 +21,7 @@ namespace Microsoft.DirectX.DirectSound
 
         public SecondaryBuffer(string fileName, Device device)
         {
-            string path = Host.LocalPath(fileName);
-            if (!File.Exists(path))
-                throw new FileNotFoundException("File not found: " + fileName, fileName);
-            data = File.ReadAllBytes(path);
+            data = File.ReadAllBytes(Host.ExistingPath(fileName));
         }
 
         public void Play(int priority, BufferPlayFlags flags) { }

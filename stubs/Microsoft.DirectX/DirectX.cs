@@ -30,14 +30,18 @@ namespace Microsoft.DirectX
     /// <summary>Shared by the stand-ins: Windows paths read here, and a window shown a bitmap.</summary>
     static class Host
     {
-        public static string LocalPath(string path) => path.Replace('\\', '/');
+        /// <summary>The file's path read with '/'; a missing file throws FileNotFoundException.</summary>
+        public static string ExistingPath(string fileName)
+        {
+            string path = fileName.Replace('\\', '/');
+            if (!System.IO.File.Exists(path))
+                throw new System.IO.FileNotFoundException("File not found: " + fileName, fileName);
+            return path;
+        }
 
         public static Bitmap LoadBitmap(string fileName)
         {
-            string path = LocalPath(fileName);
-            if (!System.IO.File.Exists(path))
-                throw new System.IO.FileNotFoundException("File not found: " + fileName, fileName);
-            using (var image = Image.FromFile(path))
+            using (var image = Image.FromFile(ExistingPath(fileName)))
                 return new Bitmap(image);
         }
 
