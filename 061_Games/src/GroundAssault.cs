@@ -83,15 +83,15 @@ namespace Games
 			Fonts3D = new Microsoft.DirectX.Direct3D.Font(device, new System.Drawing.Font("Arial", 14));
 
 			// Textures: the player's ship and missiles for each direction (0 is a dead ship).
+			// Both missile slots draw the same pictures, so each file is read once.
 			player1Texture = new Texture[9];
 			player1_1MissilesTexture = new Texture[9];
-			player1_2MissilesTexture = new Texture[9];
 			for (int i = 0; i < 9; i++)
 			{
 				player1Texture[i] = TextureLoader.FromFile(device, @"..\..\Ship" + i + ".bmp");
 				player1_1MissilesTexture[i] = TextureLoader.FromFile(device, @"..\..\Missile" + i + ".bmp");
-				player1_2MissilesTexture[i] = TextureLoader.FromFile(device, @"..\..\Missile" + i + ".bmp");
 			}
+			player1_2MissilesTexture = player1_1MissilesTexture;
 			TargetTexture = new Texture[NUM_TARGETS];
 			for (int i = 0; i < NUM_TARGETS; i++)
 				TargetTexture[i] = TextureLoader.FromFile(device, @"..\..\Target" + i + ".bmp");
@@ -99,12 +99,13 @@ namespace Games
 			Target1MissilesTexture = new Texture[NUM_MISSILES];
 			Target2MissilesTexture = new Texture[NUM_MISSILES];
 			Target3MissilesTexture = new Texture[NUM_MISSILES];
+			Texture targetMissile = TextureLoader.FromFile(device, @"..\..\TargetMissile.bmp");
 			for (int i = 0; i < NUM_MISSILES; i++)
 			{
-				Target0MissilesTexture[i] = TextureLoader.FromFile(device, @"..\..\TargetMissile.bmp");
-				Target1MissilesTexture[i] = TextureLoader.FromFile(device, @"..\..\TargetMissile.bmp");
-				Target2MissilesTexture[i] = TextureLoader.FromFile(device, @"..\..\TargetMissile.bmp");
-				Target3MissilesTexture[i] = TextureLoader.FromFile(device, @"..\..\TargetMissile.bmp");
+				Target0MissilesTexture[i] = targetMissile;
+				Target1MissilesTexture[i] = targetMissile;
+				Target2MissilesTexture[i] = targetMissile;
+				Target3MissilesTexture[i] = targetMissile;
 			}
 			WallTexture = TextureLoader.FromFile(device, @"..\..\Wall.bmp");
 
