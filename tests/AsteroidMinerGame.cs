@@ -139,8 +139,7 @@ namespace Tests
         {
             Start();
             var stick = new GameController();
-            Manager.Attach(stick);
-            try
+            using (Attached(stick))
             {
                 Call(form, "JoyStick_Tick", null, EventArgs.Empty);
                 Assert.Equal(7, Ship.direction);
@@ -154,10 +153,6 @@ namespace Tests
                 Call(form, "JoyStick_Tick", null, EventArgs.Empty);
                 Assert.True(Timer.getEvent("p1Event").isActive);
                 Assert.True(Missiles[0].isActive);
-            }
-            finally
-            {
-                Manager.Detach(stick);
             }
         }
     }

@@ -164,8 +164,7 @@ namespace Tests
         {
             Start();
             var stick = new GameController { X = -1000 };
-            Manager.Attach(stick);
-            try
+            using (Attached(stick))
             {
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
                 Assert.Equal(300 - 3, Paddle.imagePosX);
@@ -175,10 +174,6 @@ namespace Tests
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
                 Assert.Equal(300 - 3, Paddle.imagePosX);
                 Assert.True(Ball.isActive);
-            }
-            finally
-            {
-                Manager.Detach(stick);
             }
         }
     }

@@ -157,8 +157,7 @@ namespace Tests
         {
             Start();
             var stick = new GameController();
-            Manager.Attach(stick);
-            try
+            using (Attached(stick))
             {
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
                 Assert.Equal(291, Gus.imagePosX);
@@ -167,10 +166,6 @@ namespace Tests
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
                 Assert.Equal(300, Gus.imagePosX);
                 Assert.True(Rockets[0].isActive);
-            }
-            finally
-            {
-                Manager.Detach(stick);
             }
         }
     }

@@ -168,8 +168,7 @@ namespace Tests
             Start();
             Park(50, 300);
             var stick = new GameController { X = -1000, Y = -1000 };
-            Manager.Attach(stick);
-            try
+            using (Attached(stick))
             {
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
                 Assert.Equal(new[] { 53, 303 }, new[] { Ship.imagePosX, Ship.imagePosY });
@@ -181,10 +180,6 @@ namespace Tests
                 Ship.isActive = false;
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
                 Assert.True(Ship.isActive);
-            }
-            finally
-            {
-                Manager.Detach(stick);
             }
         }
     }

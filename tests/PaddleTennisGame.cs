@@ -123,8 +123,7 @@ namespace Tests
         {
             Choose("TwoPlayer_Click");
             var stick = new GameController { X = -450, Y = -550, };
-            Manager.Attach(stick);
-            try
+            using (Attached(stick))
             {
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
                 Assert.Equal(new[] { 570, 200 }, new[] { Right.imagePosX, Right.imagePosY });
@@ -134,10 +133,6 @@ namespace Tests
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
                 Assert.Equal(new[] { 570, 191 }, new[] { Right.imagePosX, Right.imagePosY });
                 Assert.True(Ball.isActive);
-            }
-            finally
-            {
-                Manager.Detach(stick);
             }
         }
 

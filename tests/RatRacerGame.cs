@@ -121,8 +121,7 @@ namespace Tests
             foreach (AnimatedImage c in Cheese)
                 c.isActive = false;
             var stick = new GameController { X = -1000, Y = -1000 };
-            Manager.Attach(stick);
-            try
+            using (Attached(stick))
             {
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
                 Assert.Equal(new[] { 103, 200 }, new[] { Two.imagePosX, Two.imagePosY });
@@ -131,10 +130,6 @@ namespace Tests
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
                 Assert.Equal(new[] { 103, 197 }, new[] { Two.imagePosX, Two.imagePosY });
                 Assert.Equal(new[] { 100, 200 }, new[] { One.imagePosX, One.imagePosY });
-            }
-            finally
-            {
-                Manager.Detach(stick);
             }
         }
     }

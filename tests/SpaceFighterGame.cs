@@ -148,8 +148,7 @@ namespace Tests
         {
             Choose("TwoPlayer_Click");
             var stick = new GameController();
-            Manager.Attach(stick);
-            try
+            using (Attached(stick))
             {
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
                 Assert.Equal(1, Two.direction);
@@ -162,10 +161,6 @@ namespace Tests
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
                 Assert.True(Timer.getEvent("p2Event").isActive);
                 Assert.True(TwosMissiles[0].isActive);
-            }
-            finally
-            {
-                Manager.Detach(stick);
             }
         }
     }

@@ -107,6 +107,20 @@ namespace Tests
             return count;
         }
 
+        /// <summary>Plugs the controller in through the stand-in until the result is disposed.</summary>
+        public static IDisposable Attached(Microsoft.DirectX.DirectInput.GameController controller)
+        {
+            Microsoft.DirectX.DirectInput.Manager.Attach(controller);
+            return new Detach(controller);
+        }
+
+        sealed class Detach : IDisposable
+        {
+            readonly Microsoft.DirectX.DirectInput.GameController controller;
+            public Detach(Microsoft.DirectX.DirectInput.GameController controller) => this.controller = controller;
+            public void Dispose() => Microsoft.DirectX.DirectInput.Manager.Detach(controller);
+        }
+
         /// <summary>Answers every dialog the program opens while it lives, and keeps their texts.</summary>
         public sealed class Answers : IDisposable
         {
