@@ -70,8 +70,7 @@ namespace Tests
             Tick(Keys.Down);
             Assert.True(Ship.isActive);
 
-            Tick(Keys.Escape);
-            Assert.True(form.IsDisposed);
+            UntilExit(form, () => Tick(Keys.Escape));
         }
 
         [Fact]

@@ -163,6 +163,18 @@ namespace Tests
         }
 
         [Fact]
+        public void QuittingWithEscapeSavesABeatenHighScore()
+        {
+            form.SaveHighScore(40);
+            Start();
+            Ship.score = 50;
+            Key(form, Keys.Escape, true);
+            CallUntilExit(form, "Keyboard_Tick", null, EventArgs.Empty);
+            Key(form, Keys.Escape, false);
+            Assert.Equal(50, form.LoadHighScore());
+        }
+
+        [Fact]
         public void AJoystickMovesFiresAndRevives()
         {
             Start();

@@ -72,8 +72,7 @@ namespace Tests
             Tick(Keys.Left);
             Assert.Equal(600 - 25, Two.imagePosX);
 
-            Tick(Keys.Escape);
-            Assert.True(form.IsDisposed);
+            UntilExit(form, () => Tick(Keys.Escape));
         }
 
         [Fact]

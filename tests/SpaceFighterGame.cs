@@ -62,8 +62,7 @@ namespace Tests
             Tick(Keys.Down);
             Assert.True(Two.isActive);
 
-            Tick(Keys.Escape);
-            Assert.True(form.IsDisposed);
+            UntilExit(form, () => Tick(Keys.Escape));
         }
 
         [Fact]
@@ -108,10 +107,10 @@ namespace Tests
             TwosMissiles[1].isActive = true;
             TwosMissiles[1].imagePosX = One.imagePosX;
             TwosMissiles[1].imagePosY = One.imagePosY;
-            Call(form, "CheckMissileCollision", TwosMissiles[1]);
+            Timer.getEvent("player2Missile1").Reset();
+            UntilExit(form, () => Timer.Tick(null, EventArgs.Empty));
             Assert.Equal(5, Two.score);
             Assert.Equal(GameState.State.gameOver, ((GameState)Field(form, "gameState")).currentState);
-            Assert.True(form.IsDisposed);
         }
 
         [Fact]

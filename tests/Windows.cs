@@ -68,11 +68,15 @@ namespace Tests
             }
         }
 
-        /// <summary>Calls a handler that ends the program: under Mono, Application.Exit disposes the window at once, so a handler that paints after it fails on the disposed window.</summary>
-        public static void CallUntilExit(Form form, string method, params object[] arguments)
+        /// <summary>Calls a handler that ends the program; see UntilExit.</summary>
+        public static void CallUntilExit(Form form, string method, params object[] arguments) =>
+            UntilExit(form, () => Call(form, method, arguments));
+
+        /// <summary>Quits, then lets the message loop run for a moment, as the program's own loop does before it ends: any exception, also from a later timer tick, fails, and the window must be closed.</summary>
+        public static void UntilExit(Form form, Action quit)
         {
-            Exception error = Record.Exception(() => Call(form, method, arguments));
-            Assert.True(error == null || error.InnerException is ObjectDisposedException, error?.ToString());
+            quit();
+            Pump(300);
             Assert.True(form.IsDisposed, "the program did not close");
         }
 

@@ -756,6 +756,8 @@ namespace Games
 		/// </summary>
 		public void Invalidate()
 		{
+			if (IsDisposed)
+				return;
 			this.OnPaint(new PaintEventArgs(
 				Graphics.FromHwnd(this.Handle), 
 				new Rectangle(new Point(0, 0), 

@@ -754,7 +754,7 @@ namespace Games
         /// Paints synchronously through OnPaint on a Graphics made from the window handle, rather
         /// than waiting for a queued paint message.
         /// </summary>
-        public void Invalidate() => this.OnPaint(new PaintEventArgs(Graphics.FromHwnd(this.Handle), new Rectangle(new Point(0, 0), Size)));
+        public void Invalidate() { if (!IsDisposed) this.OnPaint(new PaintEventArgs(Graphics.FromHwnd(this.Handle), new Rectangle(new Point(0, 0), Size))); }
 
         /// <summary>
         /// Draws the player, the live targets, the bombs and rockets in flight and the scores into

@@ -978,7 +978,7 @@ namespace Games
 					FireMissile( player1, player1Missiles);	// Player missile.
 				}
 				else if ((kbstate[i] == true) && (i == Key.Escape))	// Player quits the game had presses the escape key.
-					Application.Exit();				
+					EndGame();				
 			}
 		// Repaints after each keyboard poll so input shows at once.
 		Invalidate();
@@ -1231,6 +1231,8 @@ namespace Games
 		/// </summary>
 		public void Invalidate() 
 		{
+			if (IsDisposed)
+				return;
 			OnPaint( new System.Windows.Forms.PaintEventArgs( Graphics.FromHwnd(this.Handle),
 				new Rectangle(new Point(0, 0), this.Size) )  );			
 		}

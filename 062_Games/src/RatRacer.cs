@@ -603,6 +603,8 @@ namespace Games
         }
         public void Invalidate()
         {
+            if (IsDisposed)
+                return;
             // This hides Form.Invalidate and paints at once with a fresh Graphics for the window,
             // instead of queueing a paint message.
             OnPaint(new System.Windows.Forms.PaintEventArgs(System.Drawing.Graphics.FromHwnd(this.Handle), new System.Drawing.Rectangle(new System.Drawing.Point(0, 0), this.Size))); 

@@ -1141,6 +1141,8 @@ namespace Games
     /// </summary>
     public void Invalidate()
     {
+      if (IsDisposed)
+        return;
       // This hides Form.Invalidate and calls OnPaint at once with a new Graphics for the whole
       // window, so the painting happens right away rather than being queued.
       OnPaint(new System.Windows.Forms.PaintEventArgs(System.Drawing.Graphics.FromHwnd(this.Handle), new System.Drawing.Rectangle(new System.Drawing.Point(0, 0), this.Size)));

@@ -830,6 +830,8 @@ namespace Games{
         }
 
         public void Invalidate(){
+            if (IsDisposed)
+                return;
 			
             // This Invalidate calls OnPaint directly and synchronously, using a Graphics for the
             // window handle, instead of queueing a paint message.

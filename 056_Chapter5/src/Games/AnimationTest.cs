@@ -469,6 +469,8 @@ namespace Games
 		/// </summary>
 		public void Invalidate()
 		{
+			if (IsDisposed)
+				return;
 			// Handle the paint request
 			OnPaint(new PaintEventArgs(Graphics.FromHwnd(Handle), new Rectangle(new Point(0, 0), Size)));
 		}
