@@ -79,6 +79,8 @@ namespace Tests
         public void CheeseScoresAndThe21stPieceBringsTheNextMaze()
         {
             Start();
+            foreach (AnimatedImage c in Cheese)
+                c.imagePosX = c.imagePosY = 580;
             Cheese[5].imagePosX = One.imagePosX + 10;
             Cheese[5].imagePosY = One.imagePosY - 10;
             Tick(Keys.W);
@@ -109,6 +111,14 @@ namespace Tests
             Call(form, "MoveMouse", One, 2);
             Assert.False(One.isActive);
             Assert.Equal(GameState.State.Running, State);
+
+            Cats[1].imagePosX = Cats[1].imagePosY = 580;
+            Cheese[5].imagePosX = One.imagePosX + 10;
+            Cheese[5].imagePosY = One.imagePosY - 10;
+            Tick(Keys.W);
+            Assert.True(Cheese[5].isActive);
+            Assert.Equal(0, One.score);
+
             Call(form, "CatCollided", Two);
             Assert.Equal(GameState.State.GameEnded, State);
         }

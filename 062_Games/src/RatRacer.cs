@@ -383,9 +383,9 @@ namespace Games
             return false;
         }
         public bool CheckCheeseCollision(AnimatedImage item)
-        {   // If the item meets an active piece of cheese, that cheese is eaten
+        {   // If an active item meets an active piece of cheese, that cheese is eaten
             for(int i = 0; i < NUM_CHEESE; i++)
-            { if (cheese[i].isActive && item.Intersects(cheese[i])) { CheeseCollided(cheese[i], item); return true; } }
+            { if (cheese[i].isActive && item.isActive && item.Intersects(cheese[i])) { CheeseCollided(cheese[i], item); return true; } }
             return false;
         }
         public void CatCollided(AnimatedImage item)
