@@ -64,6 +64,7 @@ namespace Tests
             Assert.Equal(3, Field(form, "posY"));
             form.Refresh();
             Assert.True(Yellow(Picture(Field(form, "primary")).GetPixel(6 + 24, 3 + 24)));
+            Assert.False(Yellow(Picture(Field(form, "primary")).GetPixel(1, 1)), "the ball first drawn at 0, 0 still shows");
 
             string asked = null;
             var answer = new Timer { Interval = 300 };
@@ -99,6 +100,9 @@ namespace Tests
                 Call(form, "TimerEventProcessor", null, EventArgs.Empty);
             }
             Assert.False(timer.Enabled);
+            form.Refresh();
+            Assert.True(Yellow(Picture(Field(form, "primary")).GetPixel(10, 226)));
+            Assert.False(Yellow(Picture(Field(form, "primary")).GetPixel(x - 3 + 1, 226)), "the ball's earlier place still shows it");
             Close(form);
         }
 

@@ -82,6 +82,10 @@ namespace Microsoft.DirectX.DirectDraw
             this.device = device;
             primary = description.SurfaceCaps.PrimarySurface;
             bitmap = Host.ClientBitmap(device.Window);
+            // What the window invalidates, its next WM_PAINT covers with its background before
+            // OnPaint draws again, so the primary shows the background there from now on.
+            if (primary && device.Window != null)
+                device.Window.Invalidated += (sender, e) => Erase(e.InvalidRect, device.Window.BackColor);
         }
 
         /// <summary>A surface holding the picture in the file; a missing file throws FileNotFoundException.</summary>
@@ -146,6 +150,13 @@ namespace Microsoft.DirectX.DirectDraw
             if (bitmap.Size != backBuffer.bitmap.Size)
                 bitmap = new Bitmap(backBuffer.bitmap.Width, backBuffer.bitmap.Height);
             Paint(g => g.DrawImageUnscaled(backBuffer.bitmap, 0, 0));
+        }
+
+        void Erase(Rectangle area, Color background)
+        {
+            using (Graphics g = Graphics.FromImage(bitmap))
+            using (var brush = new SolidBrush(background))
+                g.FillRectangle(brush, area);
         }
 
         static Color ToColor(int rgb) => Color.FromArgb((rgb >> 16) & 0xFF, (rgb >> 8) & 0xFF, rgb & 0xFF);
