@@ -70,9 +70,7 @@ namespace Tests
             Tick(Keys.Q);
             Assert.True(Gus.isActive);
 
-            Key(form, Keys.Escape, true);
-            CallUntilExit(form, "Keyboard_Tick", null, EventArgs.Empty);
-            Key(form, Keys.Escape, false);
+            UntilExit(form, () => Tick(Keys.Escape));
         }
 
         [Fact]

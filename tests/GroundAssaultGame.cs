@@ -88,9 +88,7 @@ namespace Tests
             Tick(Keys.NumPad5);
             Assert.True(Ship.isActive);
 
-            Key(form, Keys.Escape, true);
-            CallUntilExit(form, "Keyboard_Tick", null, EventArgs.Empty);
-            Key(form, Keys.Escape, false);
+            UntilExit(form, () => Tick(Keys.Escape));
         }
 
         [Fact]
@@ -168,9 +166,7 @@ namespace Tests
             form.SaveHighScore(40);
             Start();
             Ship.score = 50;
-            Key(form, Keys.Escape, true);
-            CallUntilExit(form, "Keyboard_Tick", null, EventArgs.Empty);
-            Key(form, Keys.Escape, false);
+            UntilExit(form, () => Tick(Keys.Escape));
             Assert.Equal(50, form.LoadHighScore());
         }
 

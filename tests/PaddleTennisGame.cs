@@ -59,9 +59,7 @@ namespace Tests
             Assert.Contains(Ball.direction, new[] { 1, 7, 8 });
             Assert.Equal(Right.imagePosX - Ball.imageWidth, Ball.imagePosX);
 
-            Key(form, Keys.Escape, true);
-            CallUntilExit(form, "Keyboard_Tick", null, EventArgs.Empty);
-            Key(form, Keys.Escape, false);
+            UntilExit(form, () => Tick(Keys.Escape));
         }
 
         [Fact]
