@@ -41,6 +41,17 @@ namespace Tests
             for (int i = 0; i < 5; i++)
                 Tick(Keys.A);
             Assert.Equal(0, Left.imagePosX);
+
+            Key(form, Keys.D, true);
+            try
+            {
+                Tick(Keys.Up);
+            }
+            finally
+            {
+                Key(form, Keys.D, false);
+            }
+            Assert.Equal(new[] { 3, 197 }, new[] { Left.imagePosX, Right.imagePosY });
         }
 
         [Fact]

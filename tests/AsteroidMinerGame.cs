@@ -141,13 +141,17 @@ namespace Tests
             using (Attached(stick))
             {
                 Call(form, "JoyStick_Tick", null, EventArgs.Empty);
-                Assert.Equal(7, Ship.direction);
-                stick.X = -1000;
-                Call(form, "JoyStick_Tick", null, EventArgs.Empty);
                 Assert.Equal(6, Ship.direction);
                 Assert.False(Timer.getEvent("p1Event").isActive);
-                stick.X = -450;
-                stick.Y = -450;
+                stick.X = -1000;
+                Call(form, "JoyStick_Tick", null, EventArgs.Empty);
+                Assert.Equal(7, Ship.direction);
+                stick.X = 1000;
+                Call(form, "JoyStick_Tick", null, EventArgs.Empty);
+                Call(form, "JoyStick_Tick", null, EventArgs.Empty);
+                Assert.Equal(5, Ship.direction);
+                stick.X = 0;
+                stick.Y = -1000;
                 stick.Buttons[0] = 0x80;
                 Call(form, "JoyStick_Tick", null, EventArgs.Empty);
                 Assert.True(Timer.getEvent("p1Event").isActive);

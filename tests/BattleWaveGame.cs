@@ -158,8 +158,11 @@ namespace Tests
             using (Attached(stick))
             {
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
-                Assert.Equal(291, Gus.imagePosX);
+                Assert.Equal(300, Gus.imagePosX);
                 stick.X = -1000;
+                Call(form, "Joystick_Tick", null, EventArgs.Empty);
+                Assert.Equal(291, Gus.imagePosX);
+                stick.X = 1000;
                 stick.Buttons[1] = 0x80;
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
                 Assert.Equal(300, Gus.imagePosX);

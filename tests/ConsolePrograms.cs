@@ -1,4 +1,7 @@
+using System;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using Xunit;
 using static Tests.ProgramRunner;
 
@@ -17,6 +20,9 @@ namespace Tests
         public void BankMenuCreatesAnAccountThatALaterRunViews(string program)
         {
             string folder = FreshFolder();
+            var before = Run(program, "V\nQ\n", folder);
+            Assert.Equal(0, before.ExitCode);
+            Assert.Contains("Pin Number: 0", before.Output);
             var created = Run(program, "C\n1234\nAnn\nLee\n10.5\n20\nX\n", folder);
             Assert.Equal(0, created.ExitCode);
             Assert.Contains("Name: Ann Lee", created.Output);
@@ -96,11 +102,18 @@ namespace Tests
         [Theory]
         [InlineData("012_Chapter5", "Character Detected where Integer Value was Excepted!")]
         [InlineData("029_Chapter5", "Program Error!")]
-        public void LettersForANumberEndTheProgramWithItsError(string program, string error)
+        public void LettersOrAnEmptyLineForANumberEndTheProgramWithItsError(string program, string error)
         {
-            var run = Run(program, "7\nx\n");
-            Assert.Contains(error, run.Output);
-            Assert.NotEqual(0, run.ExitCode);
+            foreach (string input in new[] { "7\nx\n", "\n" })
+            {
+                var run = Run(program, input);
+                Assert.Contains(error, run.Output);
+                Assert.DoesNotContain("Unhandled", run.Output);
+                Assert.Equal(0, run.ExitCode);
+            }
+            var retried = Run(program, "7\n0\nx\n");
+            Assert.EndsWith("Error!\n", retried.Output);
+            Assert.Equal(0, retried.ExitCode);
         }
 
         [Theory]
@@ -187,6 +200,35 @@ namespace Tests
             string output = Run("028_Chapter5", "Ann\nBob\n").Output;
             Assert.Contains("nice to meet youJordan\n", output);
             Assert.Contains("nice to meet youRivers\n", output);
+        }
+
+        [Fact]
+        public void JoIsWelcomedHomeAndTheOtherThreadStillGreets()
+        {
+            var run = Run("028_Chapter5", "Jo\nBob\n");
+            Assert.Contains("Welcome Home!\n", run.Output);
+            Assert.Contains("nice to meet you", run.Output);
+            Assert.Equal(0, run.ExitCode);
+        }
+
+        static object Create(string program, string type, params object[] arguments) =>
+            Activator.CreateInstance(Assembly.LoadFrom(Directory.GetFiles(OutputFolder(program), "*.exe").Single()).GetType(type, true), arguments);
+
+        [Fact]
+        public void OperatorsLeaveTheObjectTheyStartFrom()
+        {
+            object a = Create("007_ConsoleApplication1", "ConsoleApplication1.Objects", 4);
+            object sum = a.GetType().GetMethod("op_Addition", new[] { a.GetType(), typeof(int) }).Invoke(null, new[] { a, 2 });
+            Assert.Equal(4, Windows.Field(a, "Number"));
+            Assert.Equal(6, Windows.Field(sum, "Number"));
+        }
+
+        [Fact]
+        public void TheTwoRateConstructorKeepsTheGivenRates()
+        {
+            object account = Create("053_Chapter5", "Chapter5.BankAccount", 0.05M, 0.2M);
+            Assert.Equal(0.05M, Windows.Field(account, "InterestRate"));
+            Assert.Equal(0.2M, Windows.Field(account, "LoanRate"));
         }
 
         [Fact]

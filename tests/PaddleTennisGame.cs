@@ -50,6 +50,16 @@ namespace Tests
             Assert.Equal(new[] { 567, 194 }, new[] { Right.imagePosX, Right.imagePosY });
             Tick(Keys.C);
             Assert.Equal(new[] { 8, 203 }, new[] { Left.imagePosX, Left.imagePosY });
+            Key(form, Keys.C, true);
+            try
+            {
+                Tick(Keys.Up);
+            }
+            finally
+            {
+                Key(form, Keys.C, false);
+            }
+            Assert.Equal(new[] { 11, 191 }, new[] { Left.imagePosX, Right.imagePosY });
             for (int i = 0; i < 5; i++)
                 Tick(Keys.Right);
             Assert.Equal(600 - Right.imageWidth, Right.imagePosX);
@@ -120,16 +130,19 @@ namespace Tests
         public void AJoystickMovesTheRightPaddleAndServes()
         {
             Choose("TwoPlayer_Click");
-            var stick = new GameController { X = -450, Y = -550, };
+            var stick = new GameController();
             using (Attached(stick))
             {
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
                 Assert.Equal(new[] { 570, 200 }, new[] { Right.imagePosX, Right.imagePosY });
                 stick.X = -1000;
-                stick.Y = 0;
+                Call(form, "Joystick_Tick", null, EventArgs.Empty);
+                Assert.Equal(new[] { 561, 200 }, new[] { Right.imagePosX, Right.imagePosY });
+                stick.X = 0;
+                stick.Y = -1000;
                 stick.Buttons[0] = 0x80;
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
-                Assert.Equal(new[] { 570, 191 }, new[] { Right.imagePosX, Right.imagePosY });
+                Assert.Equal(new[] { 561, 191 }, new[] { Right.imagePosX, Right.imagePosY });
                 Assert.True(Ball.isActive);
             }
         }
@@ -145,7 +158,8 @@ namespace Tests
             {
                 Assert.True((bool)Field(game.form, "MouseOverride"));
                 game.Choose("TwoPlayer_Click");
-                Cursor.Position = new Point(400, 150);
+                game.form.Location = new Point(100, 50);
+                Cursor.Position = game.form.PointToScreen(new Point(400, 150));
                 Call(game.form, "Mouse_Tick", null, EventArgs.Empty);
                 Assert.Equal(new[] { 400, 150 }, new[] { game.Right.imagePosX, game.Right.imagePosY });
 

@@ -448,7 +448,8 @@ namespace Games
 				return;
 			
 			//Create a new device
-			  this.keyboard = new Microsoft.DirectX.DirectInput.Device(SystemGuid.Keyboard);
+			  if (this.keyboard == null)
+				  this.keyboard = new Microsoft.DirectX.DirectInput.Device(SystemGuid.Keyboard);
 			  //Set how many events can be buffered at one time
 			  this.keyboard.Properties.BufferSize = 8;
 
@@ -508,6 +509,7 @@ namespace Games
 
 			// Only the first attached game controller is used; with none attached the field stays
 			// null and the tick returns.
+			if (this.joystick == null)
 			foreach (DeviceInstance device in Microsoft.DirectX.DirectInput.Manager.GetDevices
 				(DeviceClass.GameControl, 	EnumDevicesFlags.AttachedOnly))
 			{
@@ -537,7 +539,7 @@ namespace Games
 
 			State = joystick.CurrentJoystickState;
 
-			if(-600 > State.Y)
+			if(600 < State.Y)
 			{
                 //Warp
 				if(!this.player.isActive)
@@ -548,37 +550,37 @@ namespace Games
 			{
 				// The branches are tested in order, so the first match wins and at most one rotate
 				// or thrust happens per tick.
-				if(-400 < State.X && -600 > State.Y)
+				if(-400 > State.X && 600 < State.Y)
 				{
 					//Rotate left
 					this.player.RotateDirection(1);
 				}
-				else if(-500 > State.X && -600 > State.Y)
+				else if(500 < State.X && 600 < State.Y)
 				{
 					//Rotate right
 					this.player.RotateDirection(-1);
 				}
-				else if(-400 < State.X && -500 < State.Y)
+				else if(-400 > State.X && -500 > State.Y)
 				{
 					//Left-Thrust
 					this.player.RotateDirection(1);
 				}
-				else if(-500 > State.X && -500 < State.Y)
+				else if(500 < State.X && -500 > State.Y)
 				{
 					//Right-Thrust
 					this.player.RotateDirection(-1);
 				}
-				else if(-400 < State.X)
+				else if(-400 > State.X)
 				{
 					//Rotate left
-					this.player.RotateDirection(-1);
-				}
-				else if(-500 > State.X)
-				{
-					//Rotate right
 					this.player.RotateDirection(1);
 				}
-				else if(-500 < State.Y)
+				else if(500 < State.X)
+				{
+					//Rotate right
+					this.player.RotateDirection(-1);
+				}
+				else if(-500 > State.Y)
 				{
 					//Thrusters
 					p1LastDirection = player.direction;

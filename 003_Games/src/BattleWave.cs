@@ -457,7 +457,8 @@ namespace Games
             if (gameState.currentState == GameState.State.GAME_OVER)
                 return;
             
-            keyboard = new Microsoft.DirectX.DirectInput.Device(SystemGuid.Keyboard);
+            if (keyboard == null)
+                keyboard = new Microsoft.DirectX.DirectInput.Device(SystemGuid.Keyboard);
             keyboard.Properties.BufferSize = 8;
             keyboard.Acquire();
 
@@ -507,6 +508,7 @@ namespace Games
             if (gameState.currentState == GameState.State.GAME_OVER)
                 return;
 
+            if (joystick == null)
             foreach (DeviceInstance device in Manager.GetDevices(DeviceClass.GameControl,
                 EnumDevicesFlags.AttachedOnly))
             {
@@ -532,12 +534,12 @@ namespace Games
 
             player.direction = Direction.Null;
             bool pressed = false;
-            if (-400 < JState.X)
+            if (-400 > JState.X)
             {
                 player.direction = Direction.Left;
                 pressed = true;
             }
-            else if (-500 > JState.X)
+            else if (500 < JState.X)
             {
                 player.direction = Direction.Right;
                 pressed = true;
@@ -567,7 +569,10 @@ namespace Games
                             break;
                         }
                         if (!player.isActive)
+                        {
                             player.isActive = true;
+                            break;
+                        }
                     }
         }
 
@@ -580,7 +585,10 @@ namespace Games
             }
             AnimatedImage gs = (AnimatedImage) obj;
             if (!gs.isActive)
+            {
                 e.isActive = false;
+                return;
+            }
             gs.Animate();
             // Deactivate the missile if it is out of the box
             if (gs.ConstrainToBox())
@@ -601,7 +609,10 @@ namespace Games
             }	
             AnimatedImage gs = (AnimatedImage) obj;
             if (!gs.isActive)
+            {
                 e.isActive = false;
+                return;
+            }
             gs.Animate();
             // Deactivate the bomb if it is out of the box
             if (gs.ConstrainToBox())
@@ -754,7 +765,7 @@ namespace Games
         /// Paints synchronously through OnPaint on a Graphics made from the window handle, rather
         /// than waiting for a queued paint message.
         /// </summary>
-        public void Invalidate() { if (!IsDisposed) this.OnPaint(new PaintEventArgs(Graphics.FromHwnd(this.Handle), new Rectangle(new Point(0, 0), Size))); }
+        public void Invalidate() { if (!IsDisposed) using (Graphics g = Graphics.FromHwnd(this.Handle)) this.OnPaint(new PaintEventArgs(g, new Rectangle(new Point(0, 0), Size))); }
 
         /// <summary>
         /// Draws the player, the live targets, the bombs and rockets in flight and the scores into

@@ -14,10 +14,13 @@ namespace Chapter5
 		
 		/// <summary>
 		/// Reads the six lines in the order SaveFiles writes them: PIN, account number, savings,
-		/// checking, first name, last name. A missing file or a non-numeric line throws.
+		/// checking, first name, last name. With no file yet the account stays empty; a
+		/// non-numeric line throws.
 		/// </summary>
 		internal void ReadFiles(ref BankAccount acc)
 		{
+			if (!File.Exists("C:\\MyFile.txt"))
+				return;
 			StreamReader sr = new StreamReader("C:\\MyFile.txt");
 			acc.pin_number = Int16.Parse(sr.ReadLine());
 			acc.account_number = long.Parse(sr.ReadLine());

@@ -11,45 +11,39 @@ namespace ConsoleApplication1
         //define the + operator to act on an objects ector with an integer value
         public static Objects operator +(Objects Ob, int value)
         {
-            // Changes Ob in place and returns that same instance, so a + 1 also alters a. Every
-            // operator here works this way, and a null Ob throws NullReferenceException.
-            Ob.Number += value;
-            return Ob;
+            // Returns a new instance and leaves Ob as it was. Every operator here works this way,
+            // and a null Ob throws NullReferenceException.
+            return new Objects(Ob.Number + value);
         }
 
         //define the + operator to act on an objects ector with another objects ector
         public static Objects operator +(Objects Ob, Objects Ob2)
         {
-            Ob.Number += Ob2.Number;
-            return Ob;
+            return new Objects(Ob.Number + Ob2.Number);
         }
 
         //define the - operator to act on an objects ector with an integer value
         public static Objects operator -(Objects Ob, int value)
         {
-            Ob.Number -= value;
-            return Ob;
+            return new Objects(Ob.Number - value);
         }
 
         //define the - operator to act on an objects ector with another objects ector
         public static Objects operator -(Objects Ob, Objects Ob2)
         {
-            Ob.Number -= Ob2.Number;
-            return Ob;
+            return new Objects(Ob.Number - Ob2.Number);
         }
 
         //define the * operator to act on an objects ector with an integer value
         public static Objects operator *(Objects Ob, int value)
         {
-            Ob.Number *= value;
-            return Ob;
+            return new Objects(Ob.Number * value);
         }
 
         //define the * operator to act on an objects ector with another objects ector
         public static Objects operator *(Objects Ob, Objects Ob2)
         {
-            Ob.Number *= Ob2.Number;
-            return Ob;
+            return new Objects(Ob.Number * Ob2.Number);
         }
 
         //define the / operator to act on an objects ector with an integer value
@@ -57,8 +51,7 @@ namespace ConsoleApplication1
         {
             // Integer division truncates toward zero (7 / 2 gives 3), and a zero divisor throws
             // DivideByZeroException.
-            Ob.Number /= value;
-            return Ob;
+            return new Objects(Ob.Number / value);
         }
 
         //define the / operator to act on an objects ector with another objects ector
@@ -66,8 +59,7 @@ namespace ConsoleApplication1
         {
             // Same rule, with Ob2.Number as the divisor. b stays 2 in Main, so this never divides
             // by zero there.
-            Ob.Number /= Ob2.Number;
-            return Ob;
+            return new Objects(Ob.Number / Ob2.Number);
         }
 
         /// <summary>
@@ -77,7 +69,7 @@ namespace ConsoleApplication1
         {
             //lets make 2 objects
             Objects a = new Objects(4);
-            // b is never modified, since only the left operand changes.
+            // b is never modified, since the operators return new objects.
             Objects b = new Objects(2);
 
             //lets test the + operator
@@ -98,7 +90,7 @@ namespace ConsoleApplication1
 
             //lets call the define + operator
             a += 2; //OB + 2
-            // a += 2 rebinds a to the same mutated object. a goes from 4 to 6 here, then 4, 8, 4
+            // a += 2 rebinds a to the new object. a goes from 4 to 6 here, then 4, 8, 4
             // below.
             Console.WriteLine(a.Number);
 

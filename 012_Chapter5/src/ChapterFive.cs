@@ -25,19 +25,24 @@ namespace Chapter5
 				string s = Console.ReadLine();
 				int num;
 				// Only the first character is checked, so input such as "12x" passes here and
-				// int.Parse then throws. An empty line makes IsNumber itself throw, because
-				// position 0 does not exist.
-				if (Char.IsNumber(s, 0))
+				// int.Parse then throws. An empty line ends the program like a character does.
+				if (s.Length > 0 && Char.IsNumber(s, 0))
 					num = int.Parse(s);
 				else
-					throw new IndexOutOfRangeException("\nCharacter Detected where Integer Value was Excepted!");
+				{
+					Console.WriteLine("\nCharacter Detected where Integer Value was Excepted!");
+					return;
+				}
 				Console.Write(@"Enter your denominator now: ");
 				s = Console.ReadLine();
 				int den;
-				if (Char.IsNumber(s, 0))
+				if (s.Length > 0 && Char.IsNumber(s, 0))
 					den = int.Parse(s);
 				else
-					throw new IndexOutOfRangeException("\nCharacter Detected where Integer Value was Excepted!");
+				{
+					Console.WriteLine("\nCharacter Detected where Integer Value was Excepted!");
+					return;
+				}
 
 				//Exception handling "try-catch" coding for when Denominator = 0!
 				//If zero is entered in variable den, program will try to re-prompt the user for a new number.
@@ -53,13 +58,10 @@ namespace Chapter5
 				{
 					Console.WriteLine("Division by Zero attempted!\n");
 					Console.Write(@"Please enter a new denominator now: ");
-					// This value is parsed without the digit check. An exception raised inside a
-					// catch block is not handled by the sibling catches, so bad input here ends
-					// the program.
-					den = int.Parse(Console.ReadLine());
-
 					try
 					{
+						// This value is parsed without the digit check; bad input is caught below.
+						den = int.Parse(Console.ReadLine());
 						//Re-test for error (division by zero)
 						Console.WriteLine(num / den);
 					}

@@ -20,7 +20,11 @@ namespace Chapter5 {
             Console.WriteLine("What is your name?");
             // This local hides the field, so the greeting keeps the constructor's name.
             string name = Console.ReadLine();
-            Console.WriteLine(TestName(name));
+            try {
+                Console.WriteLine(TestName(name));
+            } catch (Exception e) {
+                Console.WriteLine(e.Message);
+            }
         }
 
         protected static Thread[] test = new Thread[2];

@@ -12,19 +12,24 @@ namespace Chapter5
 				string num=Console.ReadLine();
 				int n;
 				// Only the first character is checked, so input like "5x" or an overflowing number
-				// still fails in Parse, and empty input throws here. Non-numeric input throws
-				// outside any try, ending the program.
-				if(Char.IsNumber(num,0))
+				// still fails in Parse. Empty or non-numeric input ends the program with its error.
+				if(num.Length>0 && Char.IsNumber(num,0))
 					n=Int32.Parse(num);
 				else
-					throw new System.DivideByZeroException("\nProgram Error!");
+				{
+					Console.WriteLine("\nProgram Error!");
+					return;
+				}
 				Console.Write("Enter your denominator now: ");
 				num=Console.ReadLine();
 				int d;
-				if(Char.IsNumber(num,0))
+				if(num.Length>0 && Char.IsNumber(num,0))
 					d=Int32.Parse(num);
 				else
-					throw new System.DivideByZeroException("\nProgram Error!");
+				{
+					Console.WriteLine("\nProgram Error!");
+					return;
+				}
 
 				//Catch exception thrown by not checking denominator is nonzero!
 				try
@@ -35,10 +40,10 @@ namespace Chapter5
 				{
 					Console.WriteLine("Division by Zero attempted!\n");
 					Console.Write("Please enter a new denominator now: ");
-					// This Parse is not inside a try, so bad input here ends the program.
-					d=Int32.Parse(Console.ReadLine());
 					try
 					{
+						// Bad input here is caught below like a second zero divisor.
+						d=Int32.Parse(Console.ReadLine());
 						Console.WriteLine("{0}",n/d);
 					}
 					catch

@@ -13,6 +13,9 @@ namespace Chapter5 {
 
         public void ReadFile(ref BankAccount acc) {
 
+            // With no file yet the account stays empty.
+            if (!File.Exists(@"C:\MyFile.txt"))
+                return;
             var bankAccount = new StreamReader(@"C:\MyFile.txt");
 
             // Fields are read in the same order SaveFile writes them (PIN, account number,

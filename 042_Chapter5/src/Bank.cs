@@ -84,10 +84,12 @@ namespace Chapter5
 
 		/// <summary>
 		/// Expects the six-line layout SaveFile writes; a missing line or non-numeric value makes
-		/// Parse throw.
+		/// Parse throw. With no file yet the account stays empty.
 		/// </summary>
 		static void ReadFile(ref BankAccount acc)
 		{
+			if (!File.Exists("C:\\MyFile.txt"))
+				return;
 			StreamReader sr = new StreamReader("C:\\MyFile.txt");
 			acc.pin_number = short.Parse(sr.ReadLine());
 			acc.account_number = Int64.Parse(sr.ReadLine());

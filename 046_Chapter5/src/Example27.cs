@@ -13,16 +13,16 @@ namespace Chapter5
 
     public BankAccount(decimal IRate)
     {
-      InterestRate = 0.03M;  /* Initialize the values to the */
-      LoanRate     = 0.13M;  /* current bank rates */
+      InterestRate = IRate;  /* Initialize the values to the */
+      LoanRate     = 0.13M;  /* given and current bank rates */
     }
 
     public BankAccount(decimal IRate, decimal LoanRate)
     {
-      InterestRate = 0.03M;  /* Initialize the values to the */
+      InterestRate = IRate;  /* Initialize the values to the */
       // The parameter LoanRate hides the field of the same name here, so "this." is needed to
       // assign the field rather than the parameter.
-      this.LoanRate = 0.13M;  /* current bank rates */
+      this.LoanRate = LoanRate;  /* given rates */
     }
 
     ~BankAccount()

@@ -12,13 +12,13 @@ namespace Chapter5
         }
         public BankAccount(decimal IRate)
         {
-            InterestRate = 0.03M;
+            InterestRate = IRate;
             LoanRate = 0.13M;
         }
         public BankAccount(decimal IRate, decimal LoanRate)
         {
-            InterestRate = 0.03M;
-            LoanRate = 0.13M;
+            InterestRate = IRate;
+            this.LoanRate = LoanRate;
         }
 
         // variables

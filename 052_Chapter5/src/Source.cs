@@ -16,7 +16,9 @@ namespace Chapter5
     /*method to read variables form storage file*/
     void ReadFile()
     {
-      /*load storage file*/
+      /*load storage file, if one was saved yet*/
+      if (!File.Exists(@"C:\MyFile.txt"))
+        return;
       StreamReader file = new StreamReader(@"C:\MyFile.txt");
 
       /*assign variables*/
@@ -115,11 +117,10 @@ namespace Chapter5
 
         if (Char.ToUpper(command) == 'C')        
           Account.CreateFile();     
-        else if (Char.ToUpper(command) == 'V')
-          Account.ViewFile(); 
-        else break;
+        else if (Char.ToUpper(command) != 'V')
+          break;
 
-        // This displays the record after both create and view, so a view shows it twice.
+        // This displays the record after both create and view.
         Account.ViewFile();    
       }
     }

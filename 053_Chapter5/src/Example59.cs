@@ -12,10 +12,10 @@ namespace Chapter5
         public BankAccount(decimal IRate,decimal LoanRate)
         {
 
-            InterestRate=new decimal(0.03);
+            InterestRate=IRate;
             // The parameter LoanRate hides the field here, so "this." is needed to assign the
             // field.
-            this.LoanRate=new decimal(0.13);
+            this.LoanRate=LoanRate;
         }
         public decimal InterestRate;
         public decimal LoanRate;

@@ -286,147 +286,124 @@ namespace Games{
 		}
         #region Input Device Methods
         /// <summary>
-        /// Runs on the Keyboard timer and reads a fresh keyboard state each tick. At most one
-        /// paddle move or serve happens per tick, because every matching branch breaks out of the
-        /// scan.
+        /// Runs on the Keyboard timer and reads a fresh keyboard state each tick. Every held key
+        /// acts, so both players move in the same tick.
         /// </summary>
         private void Keyboard_Tick(object sender, System.EventArgs e){
             Microsoft.DirectX.DirectXException.IgnoreExceptions();
-            // A new device is created on every tick.
-            keyboard = new Microsoft.DirectX.DirectInput.Device(SystemGuid.Keyboard);
+            // The device is created on the first tick and acquired on every tick.
+            if (keyboard == null)
+                keyboard = new Microsoft.DirectX.DirectInput.Device(SystemGuid.Keyboard);
             keyboard.Properties.BufferSize = 8;
 
             keyboard.Acquire();
             KeyboardState keys = keyboard.GetCurrentKeyboardState();
-            // Keys are scanned in Key enum order and the first pressed key that matches wins. When
-            // several keys are held, the one with the lower Key value takes effect and the others
-            // are ignored this tick. Escape is the only branch without a break.
+            // Keys are scanned in Key enum order and each pressed key that matches acts.
             for (Key key = Key.Escape; key <= Key.MediaSelect; key++)
                 if (keys[key] && key == Key.DownArrow){
                     playerR.direction = Player.Direction.DOWN;
                     playerR.Animate();
                     playerR.ConstrainToBox();
-                    break;
                 }
                 else if (keys[key] && key == Key.LeftArrow){
                         playerR.direction = Player.Direction.LEFT;
                         playerR.Animate();
                         playerR.ConstrainToBox();
-                        break;
                     }
                     else if (keys[key] && key == Key.RightArrow){
                             playerR.direction = Player.Direction.RIGHT;
                             playerR.Animate();
                             playerR.ConstrainToBox();
-                            break;
                         }
                         else if (keys[key] && key == Key.UpArrow){
                                 playerR.direction = Player.Direction.UP;
                                 playerR.Animate();
                                 playerR.ConstrainToBox();
-                                break;
                             }
                             else if (keys[key] && key == Key.NumPad1){
                                     playerR.direction = Player.Direction.DOWN_LEFT;
                                     playerR.Animate();
                                     playerR.ConstrainToBox();
-                                    break;
                                 }
                                 else if (keys[key] && key == Key.NumPad2){
                                         playerR.direction = Player.Direction.DOWN;
                                         playerR.Animate();
                                         playerR.ConstrainToBox();
-                                        break;
                                     }
                                     else if (keys[key] && key == Key.NumPad3){
                                             playerR.direction = Player.Direction.DOWN_RIGHT;
                                             playerR.Animate();
                                             playerR.ConstrainToBox();
-                                            break;
                                         }
                                         else if (keys[key] && key == Key.NumPad4){
                                                 playerR.direction = Player.Direction.LEFT;
                                                 playerR.Animate();
                                                 playerR.ConstrainToBox();
-                                                break;
                                             }
                                             else if (keys[key] && key == Key.NumPad6){
                                                     playerR.direction = Player.Direction.RIGHT;
                                                     playerR.Animate();
                                                     playerR.ConstrainToBox();
-                                                    break;
                                                 }
                                                 else if (keys[key] && key == Key.NumPad7){
                                                         playerR.direction = Player.Direction.UP_LEFT;
                                                         playerR.Animate();
                                                         playerR.ConstrainToBox();
-                                                        break;
                                                     }
                                                     else if (keys[key] && key == Key.NumPad8){
                                                             playerR.direction = Player.Direction.UP;
                                                             playerR.Animate();
                                                             playerR.ConstrainToBox();
-                                                            break;
                                                         }
                                                         else if (keys[key] && key == Key.NumPad9){
                                                                 playerR.direction = Player.Direction.UP_RIGHT;
                                                                 playerR.Animate();
                                                                 playerR.ConstrainToBox();
-                                                                break;
                                                             }
                                                             else if (keys[key] && key == Key.Q){
                                                                     playerL.direction = Player.Direction.UP_LEFT;
                                                                     playerL.Animate();
                                                                     playerL.ConstrainToBox();
-                                                                    break;
                                                                 }
                                                                 else if (keys[key] && key == Key.A){
                                                                         playerL.direction = Player.Direction.LEFT;
                                                                         playerL.Animate();
                                                                         playerL.ConstrainToBox();
-                                                                        break;
                                                                     }
                                                                     else if (keys[key] && key == Key.Z){
                                                                             playerL.direction = Player.Direction.DOWN_LEFT;
                                                                             playerL.Animate();
                                                                             playerL.ConstrainToBox();
-                                                                            break;
                                                                         }
                                                                         else if (keys[key] && key == Key.X){
                                                                                 playerL.direction = Player.Direction.DOWN;
                                                                                 playerL.Animate();
                                                                                 playerL.ConstrainToBox();
-                                                                                break;
                                                                             }
                                                                             else if (keys[key] && key == Key.W){
                                                                                     playerL.direction = Player.Direction.UP;
                                                                                     playerL.Animate();
                                                                                     playerL.ConstrainToBox();
-                                                                                    break;
                                                                                 }
                                                                                 else if (keys[key] && key == Key.E){
                                                                                         playerL.direction = Player.Direction.UP_RIGHT;
                                                                                         playerL.Animate();
                                                                                         playerL.ConstrainToBox();
-                                                                                        break;
                                                                                     }
                                                                                     else if (keys[key] && key == Key.D){
                                                                                             playerL.direction = Player.Direction.RIGHT;
                                                                                             playerL.Animate();
                                                                                             playerL.ConstrainToBox();
-                                                                                            break;
                                                                                         }
                                                                                         else if (keys[key] && key == Key.C){
                                                                                                 playerL.direction = Player.Direction.DOWN_RIGHT;
                                                                                                 playerL.Animate();
                                                                                                 playerL.ConstrainToBox();
-                                                                                                break;
                                                                                             }
                                                                                             else if (keys[key] && key == Key.Space){
                                                                                                     // Serve does nothing while the ball is already in
                                                                                                     // play, so holding Space has no extra effect.
                                                                                                     Serve();
-                                                                                                    break;
                                                                                                 }
                                                                                                 else if (keys[key] && key == Key.Escape){
                                                                                                         Application.Exit();
@@ -448,6 +425,7 @@ namespace Games{
 
             // Find a Joystick Guid
             // Get the Default Joystick
+            if (joystick == null)
             foreach(DeviceInstance instance in Manager.GetDevices(DeviceClass.GameControl, EnumDevicesFlags.AttachedOnly))
             {
                 // Only the first enumerated device is used.
@@ -455,8 +433,8 @@ namespace Games{
                 break;
             }
     
-            // If no controller is attached, the field keeps whatever device an earlier tick
-            // assigned. It is null only if none was ever found.
+            // The first controller found is kept for later ticks. The field is null only if none
+            // was ever found.
             if (joystick == null)
                 return;
 
@@ -485,21 +463,21 @@ namespace Games{
             bool move = false;
 
             // Axis[0] has negative values towards ther LEFT, positive to the RIGHT
-            if (-400 < JState.X){
+            if (-400 > JState.X){
                 playerR.direction = Player.Direction.LEFT;
                 move = true;
             }
-            else if (-500 > JState.X){
+            else if (500 < JState.X){
                 playerR.direction = Player.Direction.RIGHT;
                 move = true;
             }
 
             // Axis[1] has negative values towards the TOP, positive to the BOTTOM
-            if (-600 > JState.Y){
+            if (600 < JState.Y){
                 playerR.direction = Player.Direction.DOWN;
                 move = true;
             }
-            else if (-500 < JState.Y){
+            else if (-500 > JState.Y){
                 playerR.direction = Player.Direction.UP;
                 move = true;
             }
@@ -538,7 +516,8 @@ namespace Games{
         private void Mouse_Tick(object sender, System.EventArgs e){
             Microsoft.DirectX.DirectXException.IgnoreExceptions();
 
-            mouse = new Microsoft.DirectX.DirectInput.Device(SystemGuid.Mouse);
+            if (mouse == null)
+                mouse = new Microsoft.DirectX.DirectInput.Device(SystemGuid.Mouse);
             MouseState MState=new MouseState();
 
             mouse.SetDataFormat(DeviceDataFormat.Mouse);
@@ -550,9 +529,9 @@ namespace Games{
             MState=mouse.CurrentMouseState;
 
             if (MouseOverride){
-                // Cursor.Position is in screen coordinates, not client coordinates.
-                playerR.imagePosX = Cursor.Position.X;
-                playerR.imagePosY = Cursor.Position.Y;
+                // Cursor.Position is in screen coordinates, so it is turned into client coordinates.
+                playerR.imagePosX = PointToClient(Cursor.Position).X;
+                playerR.imagePosY = PointToClient(Cursor.Position).Y;
                 playerR.ConstrainToBox();
                 // Retrieve where buttons are pressed
                 byte[] buttons=MState.GetMouseButtons();
@@ -835,8 +814,9 @@ namespace Games{
 			
             // This Invalidate calls OnPaint directly and synchronously, using a Graphics for the
             // window handle, instead of queueing a paint message.
-            OnPaint( new PaintEventArgs( Graphics.FromHwnd(Handle),
-                new Rectangle(new Point(0,0),this.Size) ) );
+            using (Graphics g = Graphics.FromHwnd(Handle))
+                OnPaint( new PaintEventArgs( g,
+                    new Rectangle(new Point(0,0),this.Size) ) );
         }
         #endregion
         /// <summary>

@@ -105,7 +105,9 @@ while (true)
 		
         {
 			// Lines are read in the order SaveFile writes them; changing either order breaks the
-			// other.
+			// other. With no file yet the account stays empty.
+			if (!File.Exists(@"C:\MyFile.txt"))
+				return;
 			StreamReader FileRead = new StreamReader(@"C:\MyFile.txt");
             acc.pin_number       = short.Parse(FileRead.ReadLine());
             acc.account_number   = long.Parse(FileRead.ReadLine());

@@ -66,7 +66,9 @@ namespace Chapter5
 
         public void ReadFile(ref BankAccount acc)
         {
-            // opens an account file to read
+            // opens an account file to read; with no file yet the account stays empty
+            if (!File.Exists(@"C:\MyFile.txt"))
+                return;
             StreamReader sr = new StreamReader(@"C:\MyFile.txt");
 
             // reads the data from the file and stores it in the account

@@ -206,17 +206,17 @@ namespace Games
 			// reported by this handler.
 			DirectXException.IgnoreExceptions();
 
-			// The input device is recreated and acquired on every tick rather than once.
-			keyboard = new Microsoft.DirectX.DirectInput.Device(Microsoft.DirectX.DirectInput.SystemGuid.Keyboard);
+			// The input device is created once and acquired on every tick.
+			if (keyboard == null)
+				keyboard = new Microsoft.DirectX.DirectInput.Device(Microsoft.DirectX.DirectInput.SystemGuid.Keyboard);
 			keyboard.Properties.BufferSize = 8;
 			keyboard.Acquire();
 
 			KeyboardState state	= keyboard.GetCurrentKeyboardState();
-			// Scans scan codes 1 to 237 in order; only the first handled key acts each tick, so
-			// two players pressing at once take turns by scan-code order.
+			// Scans scan codes 1 to 237 in order; every held key acts each tick, so both players
+			// move at once.
 			for (Key i = (Key)1; i <= (Key)237; ++i) {
 				if (state[i]) {
-					bool handled = true;
 					switch (i)
 					{
 						// Directions run 1 to 8 around the keypad: 1 down-left, 2 down, 3
@@ -340,14 +340,10 @@ namespace Games
 							Application.Exit();
 							// Escape does not stop the scan, so a later key in the same tick can
 							// still be handled.
-							handled = false;
 							break;
 						default:
-							handled = false;
 							break;
 					}
-					if (handled)
-						break;
 				}
 			}
 
@@ -472,7 +468,8 @@ namespace Games
 			if (IsDisposed)
 				return;
 			// Handle the paint request
-			OnPaint(new PaintEventArgs(Graphics.FromHwnd(Handle), new Rectangle(new Point(0, 0), Size)));
+			using (Graphics g = Graphics.FromHwnd(Handle))
+				OnPaint(new PaintEventArgs(g, new Rectangle(new Point(0, 0), Size)));
 		}
 
 		/// <summary>
