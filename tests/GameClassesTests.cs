@@ -96,6 +96,18 @@ namespace Tests
         }
 
         [Fact]
+        public void RandomizePositionStaysInsideAnOffsetBox()
+        {
+            var image = Image(0, 0, 20, 10);
+            image.constraintBox = new Rectangle(300, 200, 40, 30);
+            for (int i = 0; i < 20; i++)
+            {
+                image.RandomizePosition();
+                Assert.True(image.constraintBox.Contains(new Rectangle(image.imagePosX, image.imagePosY, 20, 10)));
+            }
+        }
+
+        [Fact]
         public void WrapInBoxCarriesOverAndSaysSo()
         {
             var image = Image(-1, 95, 20, 10);

@@ -175,13 +175,17 @@ namespace Tests
         {
             Start();
             Park(50, 300);
-            var stick = new GameController { X = -1000, Y = -1000 };
+            var stick = new GameController();
             using (Attached(stick))
             {
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
-                Assert.Equal(new[] { 53, 303 }, new[] { Ship.imagePosX, Ship.imagePosY });
-                stick.X = -450;
-                stick.Y = -550;
+                Assert.Equal(new[] { 50, 300 }, new[] { Ship.imagePosX, Ship.imagePosY });
+                stick.X = -1000;
+                stick.Y = -1000;
+                Call(form, "Joystick_Tick", null, EventArgs.Empty);
+                Assert.Equal(new[] { 47, 297 }, new[] { Ship.imagePosX, Ship.imagePosY });
+                stick.X = 1000;
+                stick.Y = 1000;
                 stick.Buttons[0] = 0x80;
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
                 Assert.True(ShipMissiles[0].isActive);

@@ -129,15 +129,18 @@ namespace Tests
             Start();
             foreach (AnimatedImage c in Cheese)
                 c.isActive = false;
-            var stick = new GameController { X = -1000, Y = -1000 };
+            var stick = new GameController();
             using (Attached(stick))
             {
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
-                Assert.Equal(new[] { 103, 200 }, new[] { Two.imagePosX, Two.imagePosY });
-                stick.X = -450;
-                stick.Y = -450;
+                Assert.Equal(new[] { 100, 200 }, new[] { Two.imagePosX, Two.imagePosY });
+                stick.X = -1000;
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
-                Assert.Equal(new[] { 103, 197 }, new[] { Two.imagePosX, Two.imagePosY });
+                Assert.Equal(new[] { 97, 200 }, new[] { Two.imagePosX, Two.imagePosY });
+                stick.X = 0;
+                stick.Y = -1000;
+                Call(form, "Joystick_Tick", null, EventArgs.Empty);
+                Assert.Equal(new[] { 97, 197 }, new[] { Two.imagePosX, Two.imagePosY });
                 Assert.Equal(new[] { 100, 200 }, new[] { One.imagePosX, One.imagePosY });
             }
         }

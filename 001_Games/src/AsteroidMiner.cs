@@ -760,11 +760,12 @@ namespace Games
 		{
 			if (IsDisposed)
 				return;
-			this.OnPaint(new PaintEventArgs(
-				Graphics.FromHwnd(this.Handle), 
-				new Rectangle(new Point(0, 0), 
-				this.Size))
-				);
+			using (Graphics g = Graphics.FromHwnd(this.Handle))
+				this.OnPaint(new PaintEventArgs(
+					g, 
+					new Rectangle(new Point(0, 0), 
+					this.Size))
+					);
 		}
 
 		/// <summary>

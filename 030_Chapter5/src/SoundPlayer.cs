@@ -7,13 +7,13 @@ namespace Chapter5
 	{
 		[DllImport("winmm.dll", EntryPoint = "PlaySound")]
 
-		public static extern Int64 PlaySound(
-				String lpszName, Int64 hModule, Int64 dwFlags);
+		public static extern Int32 PlaySound(
+				String lpszName, IntPtr hModule, UInt32 dwFlags);
 
 		static void Main()
 		{
 			// Flags 0 plays synchronously, so Main returns only after playback ends.
-			PlaySound("media\\Mouse.wav", 0, 0);
+			PlaySound("media\\Mouse.wav", IntPtr.Zero, 0);
 		}
 	}
 }

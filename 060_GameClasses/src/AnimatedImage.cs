@@ -412,13 +412,12 @@ namespace GameClasses
             // A new Random is seeded from the clock, so several calls in quick succession can give
             // the same position and direction.
             Random rand = new Random();
-            // The position is measured from zero, not from constraintBox.X and Y; Random.Next
-            // throws if the image is wider or taller than the box.
-            imagePosX = rand.Next(constraintBox.Width - imageWidth);
-            imagePosY = rand.Next(constraintBox.Height - imageHeight);
-            // The upper bound of Random.Next is exclusive, so this yields 1 to 7 and never WEST
-            // (8).
-            direction = rand.Next(1,8);
+            // The position is measured from constraintBox.X and Y; Random.Next throws if the
+            // image is wider or taller than the box.
+            imagePosX = constraintBox.X + rand.Next(constraintBox.Width - imageWidth);
+            imagePosY = constraintBox.Y + rand.Next(constraintBox.Height - imageHeight);
+            // The upper bound of Random.Next is exclusive, so this yields 1 to 8.
+            direction = rand.Next(1,9);
         }
 
         /// <summary>

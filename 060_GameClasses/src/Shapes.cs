@@ -299,13 +299,13 @@ namespace GameClasses
 
 		public void Window(Graphics g, Brush bWindowColor)
 		{
-			// A new brush is made on every call and never disposed, so each draw leaves a GDI
-			// handle to the finalizer.
+			// A new brush is made on every call and disposed once the window is drawn.
 			Brush frameBrush = new SolidBrush(Color.Gray);
 			g.FillRectangle(frameBrush, imagePosX, imagePosY, 24, 24);
 			g.FillRectangle(bWindowColor, imagePosX + 2, imagePosY + 2, 20, 20);
 			g.FillRectangle(frameBrush, imagePosX + 11, imagePosY, 3, 24);
-			g.FillRectangle(frameBrush, imagePosX + 11, imagePosY + 11, 5, 3);
+			g.FillRectangle(frameBrush, imagePosX, imagePosY + 11, 24, 3);
+			frameBrush.Dispose();
 		}
 		
 		/// <summary>
@@ -343,13 +343,14 @@ namespace GameClasses
 		{
 			// Draw the 'rabbit ears'
 			Brush stripBrush = new SolidBrush(Color.Gray);
-			// The gray strip brush is made on every call and never disposed.
+			// The gray strip brush is made on every call and disposed once the TV is drawn.
 			g.FillRectangle(stripBrush, imagePosX, imagePosY, 25, 15);
 			g.FillEllipse(bTVColor, imagePosX + 1, imagePosY + 1, 15, 13);
 			g.FillEllipse(bTVColor, imagePosX + 18, imagePosY + 2, 5, 5);
 			g.FillEllipse(bTVColor, imagePosX + 18, imagePosY + 7, 5, 5);
 			g.DrawLine(pTVColor, imagePosX + 12, imagePosY, imagePosX + 5, imagePosY - 5);
 			g.DrawLine(pTVColor, imagePosX + 14, imagePosY, imagePosX + 19,imagePosY - 5);
+			stripBrush.Dispose();
 		}
 		
 		/// <summary>

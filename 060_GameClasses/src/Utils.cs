@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Collections.Specialized;
 using System.Configuration;
@@ -23,7 +24,7 @@ namespace GameClasses
 		/// <returns></returns>
 
 		[DllImport("winmm.dll")]
-		public  static  extern long  PlaySound(string lpszName,long hModule,long dwFlags);
+		public  static  extern int  PlaySound(string lpszName,IntPtr hModule,uint dwFlags);
 
 		/// <summary>
 		/// All the config files for the program
@@ -89,7 +90,7 @@ namespace GameClasses
 			/// This calls the winmm overload with a null module and zero flags, so the call blocks
 			/// until the sound ends, which is why it runs on its own thread.
 			/// </summary>
-			public void Play() {Utils.PlaySound(strFileName, 0, 0);}
+			public void Play() {Utils.PlaySound(strFileName, IntPtr.Zero, 0);}
 		}
 	}
 }

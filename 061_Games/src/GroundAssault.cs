@@ -41,6 +41,7 @@ namespace Games
 		System.ComponentModel.Container components;
 
 		GameClasses.GameState gameState;	// Current state of the game as well as active mode.
+		Random random = new Random();		// One generator for the targets' AI, so each target decides on its own.
 		int level;							// Current level the player(s) are playing at.
 		int displaylevel;					// Which wall is presneted by the level the player(s) are playing at.
 		GameClasses.Shapes	player1;		// Player ship.
@@ -575,7 +576,7 @@ namespace Games
 
 		public void TargetsAI(GameClasses.Player Targets, GameClasses.AnimatedImage[] TargetsMissiles)
 		{
-			Random rand = new Random();		// Initialize random number generator.
+			Random rand = random;		// The shared random number generator.
 			// t is 0 to 9: 0 to 4 (half the ticks) the target does nothing, 5 to 7 it dodges the
 			// first active player missile, otherwise or with no missile it tracks the player, and
 			// only at 9 may it fire.
@@ -684,7 +685,7 @@ namespace Games
 			{
 				dir = 2;
 			}
-			Random rand = new Random();
+			Random rand = random;
 			// Next(10) > 5 is true for 6 to 9, so the target moves on 4 in 10 calls.
 			if(rand.Next(10) > 5)
 				MovePlayer(Targets, dir);
@@ -740,7 +741,7 @@ namespace Games
 			}
 			if(dir > 0)
 			{
-				Random rand = new Random();
+				Random rand = random;
 				if(rand.Next(10) > 5)
 				{
 					Targets.direction = dir;
@@ -776,10 +777,14 @@ namespace Games
 				g.DrawString("C# and Game Programming", f, b, 50, 25);
 				g.DrawString("DirectX Edition", f, b, 225, 125);
 				g.DrawString("By Jordan Example", f2, b, 50, 350);
+				f.Dispose();
+				f2.Dispose();
 
 			} else
 			{
 	
+				device.BeginScene();
+
 				// The left number shows the higher of the stored best and the current score; the
 				// right one always shows the current score.
 				if (HighScore > player1.score)
@@ -787,8 +792,6 @@ namespace Games
 				else Fonts3D.DrawText(player1.score.ToString(), new Rectangle(100, SCALE, 0, 0), DrawTextFormat.NoClip, Color.Yellow);
 
 				Fonts3D.DrawText(player1.score.ToString(), new Rectangle(400, SCALE, 0, 0), DrawTextFormat.NoClip, Color.Yellow);
-
-				device.BeginScene();
 
 				// Draw Walls one quad at a time.
 
@@ -930,8 +933,9 @@ namespace Games
 		/// </summary>
 		private void Keyboard_Tick(object sender, EventArgs e)
 		{
-		    // Create the device
-			keyboard = new Microsoft.DirectX.DirectInput.Device(SystemGuid.Keyboard);
+		    // Create the device on the first tick
+			if (keyboard == null)
+				keyboard = new Microsoft.DirectX.DirectInput.Device(SystemGuid.Keyboard);
 			// Set some properties like BufferSize of device.
 			keyboard.Properties.BufferSize = 8;
 
@@ -992,8 +996,9 @@ namespace Games
 			// Enumerate devices.
 			DeviceList dl =	Microsoft.DirectX.DirectInput.Manager.GetDevices(DeviceClass.GameControl, EnumDevicesFlags.AttachedOnly);   
 			
-			// Only the first attached game controller is used; with none, the joystick field keeps
-			// any device made on an earlier tick.
+			// Only the first attached game controller is used, and the device made for it is kept
+			// for later ticks.
+			if (joystick == null)
 			foreach (DeviceInstance di in dl) 
 			{					
 				//Create the device
@@ -1006,7 +1011,7 @@ namespace Games
 				return;
 			}
 
-			// The device is set up, ranged to -1000..1000 and acquired again on every tick.
+			// The device is set up, ranged to -1000..1000 and acquired on every tick.
 			joystick.SetDataFormat(DeviceDataFormat.Joystick);			
 			// Enumerate all the objects on the device
 			foreach (DeviceObjectInstance doi in joystick.Objects) 
@@ -1046,28 +1051,28 @@ namespace Games
 				// (which are updated above) you can determine if the current
 				// position will result in player movement.
 
-				if (JState.X > -400)
+				if (JState.X < -400)
 				{
-					// With axes ranged -1000..1000, X above -400 means left and below -500 means
-					// right; Y above -500 means up and below -600 means down; values between give
+					// With axes ranged -1000..1000, X below -400 means left and above 500 means
+					// right; Y below -500 means up and above 600 means down; values between give
 					// no move on that axis.
-					if (JState.Y > -500)
+					if (JState.Y < -500)
 						MovePlayer(player1, 7);	// Player moves left up.
-					else if (JState.Y < -600)
+					else if (JState.Y > 600)
 						MovePlayer(player1, 1);	// Player moves left down.
 					else
 						MovePlayer(player1, 8);	// Player moves left.
-				} else if (JState.X < -500)
+				} else if (JState.X > 500)
 				{
-					if (JState.Y > -500)
+					if (JState.Y < -500)
 						MovePlayer(player1, 5);	// Player moves right up.
-					else if (JState.Y < -600)
+					else if (JState.Y > 600)
 						MovePlayer(player1, 3);	// Player moves right down.
 					else
 						MovePlayer(player1, 4);	// Player moves right.
-				} else if (JState.Y > -500)
+				} else if (JState.Y < -500)
 					MovePlayer(player1, 6);	// Player moves up.
-				else if (JState.Y < -600)
+				else if (JState.Y > 600)
 					MovePlayer(player1, 2);	// Player moves down.
 			}
 			byte[] buttons = JState.GetButtons();
@@ -1233,8 +1238,9 @@ namespace Games
 		{
 			if (IsDisposed)
 				return;
-			OnPaint( new System.Windows.Forms.PaintEventArgs( Graphics.FromHwnd(this.Handle),
-				new Rectangle(new Point(0, 0), this.Size) )  );			
+			using (Graphics g = Graphics.FromHwnd(this.Handle))
+				OnPaint( new System.Windows.Forms.PaintEventArgs( g,
+					new Rectangle(new Point(0, 0), this.Size) )  );			
 		}
 
 		private void GroundAssault_Load(object sender, System.EventArgs e)

@@ -454,15 +454,17 @@ namespace Games
                 g.DrawString("C# and Game Programming", drawFont, writing, 50, 25);
                 g.DrawString("DirectX Edition", drawFont, writing, 225, 125);
                 g.DrawString("By Jalvibex A. Selvetra", drawFont2, writing, 50, 350);
+                drawFont.Dispose();
+                drawFont2.Dispose();
              }
             else    
             { 
+                device.BeginScene();
                 
                 Fonts3D.DrawText(player1.score.ToString(), new System.Drawing.Rectangle(100,SCALE,0,0),Microsoft.DirectX.Direct3D.DrawTextFormat.NoClip,Color.Gray);        
                 Fonts3D.DrawText(player2.score.ToString(), new System.Drawing.Rectangle(400,SCALE,0,0),Microsoft.DirectX.Direct3D.DrawTextFormat.NoClip,Color.Chocolate);
                
               
-                device.BeginScene();
                 // The array holds at most NUM_CHEESE (24) wall rectangles. The spiral layout adds
                 // 20 walls, the most of the three layouts.
                 Rectangle[] myRects = new Rectangle[NUM_CHEESE];
@@ -508,7 +510,8 @@ namespace Games
             /// having trouble playing the game.
         if (gameState.currentState != GameState.State.Running) return; 
         
-        keyboard = new Microsoft.DirectX.DirectInput.Device(Microsoft.DirectX.DirectInput.SystemGuid.Keyboard);
+        if (keyboard == null)
+            keyboard = new Microsoft.DirectX.DirectInput.Device(Microsoft.DirectX.DirectInput.SystemGuid.Keyboard);
         keyboard.Properties.BufferSize = 8;
         keyboard.Acquire();
 
@@ -544,12 +547,13 @@ namespace Games
         {
         /// Timed event to trigger when to move the mouse. The timed event
         /// calls the MoveMouse method.
+        if (joystick == null)
         foreach(Microsoft.DirectX.DirectInput.DeviceInstance di in 
             Microsoft.DirectX.DirectInput.Manager.GetDevices(
             Microsoft.DirectX.DirectInput.DeviceClass.GameControl,
             Microsoft.DirectX.DirectInput.EnumDevicesFlags.AttachedOnly))
                 {
-                    // Only the first attached game controller is used.
+                    // Only the first attached game controller is used, and kept for later ticks.
                     joystick = new Microsoft.DirectX.DirectInput.Device(di.InstanceGuid);
                     break;
                 }
@@ -576,13 +580,13 @@ namespace Games
         
         if (player2.isActive)
         {
-            if (-400 < JState.X)
+            if (-400 > JState.X)
                 MoveMouse(player2, 8);                   // Left
-            else if (-500 > JState.X)
+            else if (500 < JState.X)
                 MoveMouse(player2, 4);                   // Right
-            else if (-500 < JState.Y)                    // Up
+            else if (-500 > JState.Y)                    // Up
                 MoveMouse(player2, 6);
-            else if (-600 > JState.Y)
+            else if (600 < JState.Y)
                 MoveMouse(player2, 2);                   // Down
             }
         }
@@ -607,7 +611,8 @@ namespace Games
                 return;
             // This hides Form.Invalidate and paints at once with a fresh Graphics for the window,
             // instead of queueing a paint message.
-            OnPaint(new System.Windows.Forms.PaintEventArgs(System.Drawing.Graphics.FromHwnd(this.Handle), new System.Drawing.Rectangle(new System.Drawing.Point(0, 0), this.Size))); 
+            using (System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(this.Handle))
+                OnPaint(new System.Windows.Forms.PaintEventArgs(g, new System.Drawing.Rectangle(new System.Drawing.Point(0, 0), this.Size))); 
         }
 
 

@@ -5,7 +5,7 @@
 #include <stdlib.h>
 #include <string.h>
 
-long PlaySound(const char *name, long module, long flags)
+int PlaySound(const char *name, void *module, unsigned int flags)
 {
     if (name == NULL)
         return 0;
