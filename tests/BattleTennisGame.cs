@@ -146,7 +146,8 @@ namespace Tests
             {
                 Assert.True((bool)Field(game.form, "MouseOverride"));
                 game.Start();
-                Cursor.Position = new Point(123, 300);
+                game.form.Location = new Point(100, 50);
+                Cursor.Position = game.form.PointToScreen(new Point(123, 300));
                 Call(game.form, "Mouse_Tick", null, EventArgs.Empty);
                 Assert.Equal(123, game.Paddle.imagePosX);
 

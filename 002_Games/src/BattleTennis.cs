@@ -226,11 +226,10 @@ namespace Games
 
         if (!theBall.isActive) 
         {
+            // HitTheBall runs before isActive is set, so a fresh ball leaves as 5 or 7 at random.
+            HitTheBall();
             theBall.isActive = true;
             ballEvent.isActive = true;
-            // HitTheBall runs after isActive is set, so it takes the in-play branch. A fresh ball
-            // therefore always leaves as direction 7 unless its old direction was 3.
-            HitTheBall();
         }
     }
 
@@ -328,6 +327,8 @@ namespace Games
             g.DrawString("C# and Game Programming", titleFont, brush, 50, 25); 
             g.DrawString("DirectX Edition", titleFont, brush, 225, 125); 
             g.DrawString("By Marco T. Rinaldi", subTitleFont, brush, 50, 350);
+            titleFont.Dispose();
+            subTitleFont.Dispose();
 
             // The mouse question is asked once, the first time the paused screen is drawn. Setting
             // MouseInquire keeps the dialog from opening again on later paints.
@@ -362,6 +363,7 @@ namespace Games
 						// y = SCALE (25).
 						FontAlig = new System.Drawing.Rectangle(new System.Drawing.Point(400,SCALE),new System.Drawing.Size(600,300));
 				    g.DrawString(player.score.ToString(), scoreFont, Brushes.Blue, FontAlig);
+				    scoreFont.Dispose();
 
 						
             // Draw the player
@@ -388,7 +390,8 @@ namespace Games
         if (gameState.currentState != GameState.State.ACTIVE)
             return;
 
-        keyboard = new Microsoft.DirectX.DirectInput.Device(SystemGuid.Keyboard);
+        if (keyboard == null)
+            keyboard = new Microsoft.DirectX.DirectInput.Device(SystemGuid.Keyboard);
         keyboard.Properties.BufferSize = 8;
         keyboard.Acquire();
 
@@ -435,8 +438,9 @@ namespace Games
     {
         DirectXException.IgnoreExceptions();
 
-        // Only the first attached game controller is used. With none attached, joystick stays as
-        // it was from earlier ticks.
+        // Only the first attached game controller is used, and its device is kept for later
+        // ticks.
+        if (joystick == null)
         foreach (DeviceInstance joystickDesc in Microsoft.DirectX.DirectInput.Manager.GetDevices(DeviceClass.GameControl, EnumDevicesFlags.AttachedOnly))
         {
             joystick = new Microsoft.DirectX.DirectInput.Device(joystickDesc.InstanceGuid);
@@ -493,7 +497,8 @@ namespace Games
     {
         DirectXException.IgnoreExceptions();
 
-        mouse = new Microsoft.DirectX.DirectInput.Device(SystemGuid.Mouse);
+        if (mouse == null)
+            mouse = new Microsoft.DirectX.DirectInput.Device(SystemGuid.Mouse);
         MouseState mouseState = new MouseState();
             
         mouse.SetDataFormat(DeviceDataFormat.Mouse);
@@ -504,9 +509,9 @@ namespace Games
 
         if (MouseOverride)
         {
-            // With the mouse enabled, the paddle follows the screen X of the cursor and is then
+            // With the mouse enabled, the paddle follows the cursor's X in the window and is then
             // clamped to the play area.
-            player.imagePosX = System.Windows.Forms.Cursor.Position.X;
+            player.imagePosX = PointToClient(System.Windows.Forms.Cursor.Position).X;
             player.ConstrainToBox();
 
             byte[] mouseButtons = mouseState.GetMouseButtons();
@@ -698,9 +703,10 @@ namespace Games
     {
         // This paints straight to a Graphics for the window handle instead of queuing a WM_PAINT,
         // so the frame is drawn at once on each refresh tick.
-        this.OnPaint(new PaintEventArgs( Graphics.FromHwnd(this.Handle), 
-                                         new Rectangle(new Point(0, 0), 
-                                         new Size(Size.Width,Size.Height))));           
+        using (Graphics g = Graphics.FromHwnd(this.Handle))
+            this.OnPaint(new PaintEventArgs( g, 
+                                             new Rectangle(new Point(0, 0), 
+                                             new Size(Size.Width,Size.Height))));           
     }
 
     /// <summary>
