@@ -150,12 +150,17 @@ namespace Tests
             using (Attached(stick))
             {
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
-                Assert.Equal(1, Two.direction);
+                Assert.Equal(8, Two.direction);
+                Assert.False(Timer.getEvent("p2Event").isActive);
                 stick.X = -1000;
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
-                Assert.Equal(8, Two.direction);
-                stick.X = -450;
-                stick.Y = -450;
+                Assert.Equal(1, Two.direction);
+                stick.X = 1000;
+                Call(form, "Joystick_Tick", null, EventArgs.Empty);
+                Call(form, "Joystick_Tick", null, EventArgs.Empty);
+                Assert.Equal(7, Two.direction);
+                stick.X = 0;
+                stick.Y = -1000;
                 stick.Buttons[2] = 0x80;
                 Call(form, "Joystick_Tick", null, EventArgs.Empty);
                 Assert.True(Timer.getEvent("p2Event").isActive);

@@ -692,9 +692,9 @@ namespace Games
       // A roll of 9 always thrusts. A roll of 8 fires when none of the lined-up cases below apply.
       if (choice >= 9) //Pretty often he'll use thrusters regardless of whether or not he Tracks
         EngageThrusters(player1);
-      else if (player1.imagePosX > player2.imageOffsetX
+      else if (player1.imagePosX > player2.imagePosX
         && player1.imagePosY < player2.imagePosY
-        && player2.imagePosX - player1.imagePosY == -1 * (player2.imagePosY - player1.imagePosY))
+        && player2.imagePosX - player1.imagePosX == -1 * (player2.imagePosY - player1.imagePosY))
         FireMissile(player1, player1Missiles);//P1 is NE of P2, P2 is facing SW
       else if (player1.imagePosX < player2.imagePosX
         && player1.imagePosY >= player2.imagePosY - 10
@@ -703,7 +703,7 @@ namespace Games
 
       else if (player1.imagePosX < player2.imagePosX
         && player1.imagePosY < player2.imagePosY
-        && player2.imagePosX - player1.imagePosY == player2.imagePosY - player1.imagePosY)
+        && player2.imagePosX - player1.imagePosX == player2.imagePosY - player1.imagePosY)
         FireMissile(player1, player1Missiles);//p1 is NW of p2, p2 is facing SE
       else if (player1.imagePosX >= player2.imagePosX - 10
         && player1.imagePosX <= player2.imagePosX + 10
@@ -715,7 +715,7 @@ namespace Games
         FireMissile(player1, player1Missiles);//P1 is S of P2
       else if (player1.imagePosX > player2.imagePosX
         && player1.imagePosY > player2.imagePosY
-        && player2.imagePosX - player1.imagePosY == player2.imagePosY - player1.imagePosY)
+        && player2.imagePosX - player1.imagePosX == player2.imagePosY - player1.imagePosY)
         FireMissile(player1, player1Missiles);//p1 is SE of p2, p2 is facing NW
       else if (player1.imagePosX > player2.imagePosX
         && player1.imagePosY >= player2.imagePosY - 10
@@ -723,7 +723,7 @@ namespace Games
         FireMissile(player1, player1Missiles);//P1 is E of P2
       else if (player1.imagePosX > player2.imagePosX
         && player1.imagePosY < player2.imagePosY
-        && player2.imagePosX - player1.imagePosY == -1 * (player2.imagePosY - player1.imagePosY))
+        && player2.imagePosX - player1.imagePosX == -1 * (player2.imagePosY - player1.imagePosY))
         FireMissile(player1, player1Missiles);//P1 is SW of P2, P2 is facing NE
       else if (choice >= 8) //Lots of opportunity to miss in this one
         FireMissile(player1, player1Missiles);
@@ -830,8 +830,9 @@ namespace Games
 
       if (gameState.currentState != GameState.State.run) return;
 
-      // The keyboard device is created and acquired again on every tick before its state is read.
-      keyboard = new Microsoft.DirectX.DirectInput.Device(SystemGuid.Keyboard);
+      // The keyboard device is created once and acquired on every tick before its state is read.
+      if (keyboard == null)
+        keyboard = new Microsoft.DirectX.DirectInput.Device(SystemGuid.Keyboard);
       keyboard.Properties.BufferSize = 8;
       keyboard.Acquire();
 
@@ -899,7 +900,9 @@ namespace Games
     {
       DirectXException.IgnoreExceptions();
 
-      // Only the first attached game controller is used, and it always steers player 2.
+      // Only the first attached game controller is used, and it always steers player 2. Its
+      // device is kept for later ticks.
+      if (joystick == null)
       foreach (DeviceInstance instance in Microsoft.DirectX.DirectInput.Manager.GetDevices(Microsoft.DirectX.DirectInput.DeviceClass.GameControl, Microsoft.DirectX.DirectInput.EnumDevicesFlags.AttachedOnly))
       {
         joystick = new Microsoft.DirectX.DirectInput.Device(instance.InstanceGuid);
@@ -927,9 +930,9 @@ namespace Games
       joystick.Poll();
       State = joystick.CurrentJoystickState;
 
-      // Pulling the stick back past -600 on Y repairs and moves player 2. The NORTH EAST and NORTH
-      // WEST cases below use the same Y range, so they turn the ship in the same tick.
-      if (State.Y < -600)
+      // Pulling the stick back past 600 on Y repairs and moves player 2. The SOUTH WEST and SOUTH
+      // EAST cases below use the same Y range, so they turn the ship in the same tick.
+      if (State.Y > 600)
       {//Pilot back on the joystick "repairs" (player2 is always the joystick controlled ship)
         if (!player2.isActive) player2.isActive = true;
         player2.RandomizePosition();
@@ -937,19 +940,19 @@ namespace Games
 
       if (player2.isActive) //it's ok to make movements as long as we're live
       {
-        if (State.X > -400 && State.Y < -600) //NORTH EAST
+        if (State.X < -400 && State.Y > 600) //SOUTH WEST
           player2.RotateDirection(1);
-        else if (State.X < -500 && State.Y < -600) //NORTH WEST
+        else if (State.X > 500 && State.Y > 600) //SOUTH EAST
           player2.RotateDirection(-1);
-        else if (State.X > -400 && State.Y > -500)//SOUTH EAST
+        else if (State.X < -400 && State.Y < -500)//NORTH WEST
           player2.RotateDirection(1);
-        else if (State.X < -500 && State.Y > -500) //SOUTH WEST
+        else if (State.X > 500 && State.Y < -500) //NORTH EAST
           player2.RotateDirection(-1);
-        else if (State.X > -400)//EAST
-          player2.RotateDirection(-1);
-        else if (State.X < -500) //WEST
+        else if (State.X < -400)//WEST
           player2.RotateDirection(1);
-        else if (State.Y > -500) //NORTH
+        else if (State.X > 500) //EAST
+          player2.RotateDirection(-1);
+        else if (State.Y < -500) //NORTH
         {
           p2LastDirection = player2.direction;
           EngageThrusters(player2);
@@ -1145,7 +1148,8 @@ namespace Games
         return;
       // This hides Form.Invalidate and calls OnPaint at once with a new Graphics for the whole
       // window, so the painting happens right away rather than being queued.
-      OnPaint(new System.Windows.Forms.PaintEventArgs(System.Drawing.Graphics.FromHwnd(this.Handle), new System.Drawing.Rectangle(new System.Drawing.Point(0, 0), this.Size)));
+      using (System.Drawing.Graphics g = System.Drawing.Graphics.FromHwnd(this.Handle))
+        OnPaint(new System.Windows.Forms.PaintEventArgs(g, new System.Drawing.Rectangle(new System.Drawing.Point(0, 0), this.Size)));
     }
 
     /// <summary>

@@ -103,14 +103,15 @@ namespace Example09
 		#endregion
 
 		/// <summary>
-		/// Each tick creates and acquires a new keyboard device and reads one snapshot; the loop
-		/// stops at the first held arrow, so only one axis moves per tick.
+		/// The first tick creates the keyboard device; each tick acquires it and reads one snapshot;
+		/// the loop stops at the first held arrow, so only one axis moves per tick.
 		/// </summary>
 		private void Keyboard_Tick(object sender, System.EventArgs e)
 		{
 			DirectXException.IgnoreExceptions();
 			//create keyboard
-			keyboard=new Microsoft.DirectX.DirectInput.Device(SystemGuid.Keyboard);
+			if (keyboard==null)
+				keyboard=new Microsoft.DirectX.DirectInput.Device(SystemGuid.Keyboard);
 			//create buffer
 			keyboard.Properties.BufferSize=8;
 			keyboard.Acquire();
