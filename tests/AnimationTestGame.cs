@@ -42,15 +42,7 @@ namespace Tests
                 Tick(Keys.A);
             Assert.Equal(0, Left.imagePosX);
 
-            Key(form, Keys.D, true);
-            try
-            {
-                Tick(Keys.Up);
-            }
-            finally
-            {
-                Key(form, Keys.D, false);
-            }
+            Hold(form, Keys.D, () => Tick(Keys.Up));
             Assert.Equal(new[] { 3, 197 }, new[] { Left.imagePosX, Right.imagePosY });
         }
 

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Reflection;
 using Xunit;
 using static Tests.ProgramRunner;
@@ -212,7 +211,7 @@ namespace Tests
         }
 
         static object Create(string program, string type, params object[] arguments) =>
-            Activator.CreateInstance(Assembly.LoadFrom(Directory.GetFiles(OutputFolder(program), "*.exe").Single()).GetType(type, true), arguments);
+            Activator.CreateInstance(Assembly.LoadFrom(Exe(program)).GetType(type, true), arguments);
 
         [Fact]
         public void OperatorsLeaveTheObjectTheyStartFrom()

@@ -50,15 +50,7 @@ namespace Tests
             Assert.Equal(new[] { 567, 194 }, new[] { Right.imagePosX, Right.imagePosY });
             Tick(Keys.C);
             Assert.Equal(new[] { 8, 203 }, new[] { Left.imagePosX, Left.imagePosY });
-            Key(form, Keys.C, true);
-            try
-            {
-                Tick(Keys.Up);
-            }
-            finally
-            {
-                Key(form, Keys.C, false);
-            }
+            Hold(form, Keys.C, () => Tick(Keys.Up));
             Assert.Equal(new[] { 11, 191 }, new[] { Left.imagePosX, Right.imagePosY });
             for (int i = 0; i < 5; i++)
                 Tick(Keys.Right);

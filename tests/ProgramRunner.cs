@@ -23,6 +23,8 @@ namespace Tests
 
         public static string OutputFolder(string program) => Path.Combine(Root, program, "bin", "Debug");
 
+        public static string Exe(string program) => Directory.GetFiles(OutputFolder(program), "*.exe").Single();
+
         public static string FreshFolder()
         {
             string dir = Path.Combine(Path.GetTempPath(), "run-" + Guid.NewGuid().ToString("N"));
@@ -33,7 +35,7 @@ namespace Tests
         /// <summary>Runs the program in workDir (a fresh folder when null) and returns its output and exit code.</summary>
         public static (string Output, int ExitCode) Run(string program, string input, string workDir = null)
         {
-            string exe = Directory.GetFiles(OutputFolder(program), "*.exe").Single();
+            string exe = Exe(program);
             var info = new ProcessStartInfo("mono", "\"" + exe + "\"")
             {
                 WorkingDirectory = workDir ?? FreshFolder(),

@@ -55,12 +55,16 @@ namespace Tests
         }
 
         /// <summary>Holds the key down while the program's input handler reads the keyboard once.</summary>
-        public static void Press(Form window, Keys key, string handler)
+        public static void Press(Form window, Keys key, string handler) =>
+            Hold(window, key, () => Call(window, handler, null, EventArgs.Empty));
+
+        /// <summary>Holds the key down while whileHeld runs, then lets it go.</summary>
+        public static void Hold(Control window, Keys key, Action whileHeld)
         {
             Key(window, key, true);
             try
             {
-                Call(window, handler, null, EventArgs.Empty);
+                whileHeld();
             }
             finally
             {

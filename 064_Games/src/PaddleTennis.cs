@@ -530,8 +530,9 @@ namespace Games{
 
             if (MouseOverride){
                 // Cursor.Position is in screen coordinates, so it is turned into client coordinates.
-                playerR.imagePosX = PointToClient(Cursor.Position).X;
-                playerR.imagePosY = PointToClient(Cursor.Position).Y;
+                Point cursor = PointToClient(Cursor.Position);
+                playerR.imagePosX = cursor.X;
+                playerR.imagePosY = cursor.Y;
                 playerR.ConstrainToBox();
                 // Retrieve where buttons are pressed
                 byte[] buttons=MState.GetMouseButtons();
